@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class ACbullet : MonoBehaviour {
+
+    public Transform targetLocked;
+    public float MuzzleVelocity = 100;
+
+    void OnEnable()
+    {
+        // While this projectile is active, the whole game runs at one hundredth speed. Disabling
+        // it puts time back to normal.
+        Time.timeScale = 0.01f;
+    }
+ 
+    void OnDisable()
+    {
+        Time.timeScale = 1.0f;
+    }
+
+    void FixedUpdate()
+    {
+        if (GetComponent<Rigidbody>())
+        {
+            if (targetLocked)
+            {
+                Vector3 targetDirection = (targetLocked.transform.position - transform.position).normalized;
+                GetComponent<Rigidbody>().velocity = targetDirection * MuzzleVelocity;
+            }
+            // Faces the direction of travel every physics step, whether or not a target is locked.
+            transform.forward = GetComponent<Rigidbody>().velocity.normalized;
+        }
+    }
+}
