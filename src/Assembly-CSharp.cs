@@ -313,6 +313,7 @@ void OnEnable(){
     if(GamePrefs.gold>=slot2GoldPrice){
     GamePrefs.gold-=slot2GoldPrice;
     GameSettings.slot2Unlock=true;
+    PlayerPrefs.SetInt("Slot2",1);
     slot2locked.SetActive(false);
     slot2.interactable=true;
    }else{
@@ -334,6 +335,7 @@ void OnEnable(){
    if(GamePrefs.gold>=slot3GoldPrice){
     GamePrefs.gold-=slot3GoldPrice;
     GameSettings.slot3Unlock=true;
+    PlayerPrefs.SetInt("Slot3",1);
     slot3locked.SetActive(false);
     slot3.interactable=true;
 	 }else{

@@ -116,7 +116,8 @@ public class GamePrefs : MonoBehaviour {
         SniperMission,
         MiniGun,
         world4,
-        TestWeapon
+        TestWeapon,
+        CarMission, HeliMission, TutorialMission, LockerMission
     }
 
     public static GameState _gameState;

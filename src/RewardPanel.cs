@@ -77,7 +77,7 @@ public class RewardPanel : MonoBehaviour
     {
         gamesettingscomponent = GameObject.Find("_GamePrefs").GetComponent<GameSettings>();
         rewardPrefab.GetComponent<giveRewardOnDisable>().goldQ = 0;
-        rewardPrefab.GetComponent<giveRewardOnDisable>().moneyQ = quant;
+        rewardPrefab.GetComponent<giveRewardOnDisable>().moneyQ = 0;
         rewardPrefab.GetComponent<giveRewardOnDisable>().inventoryOrder = order;
         rewardPrefab.GetComponent<giveRewardOnDisable>().inventoryQuant = quant;
         // order must be a valid index into InventorySprites; the sprite's asset name doubles as

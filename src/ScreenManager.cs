@@ -55,7 +55,7 @@ public class ScreenManager : MonoBehaviour {
     }
     string PlayerType(){
         if(GamePrefs._gameState==GamePrefs.GameState.StandardMission){
-            switch(GameSettings._GameControlls){
+            switch((int)GameSettings._GameControlls){
                 case 0 : return "Player"; break;
                 case 1 : return "Player"; break;
                 case 2 : return "Player"; break;

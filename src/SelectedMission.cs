@@ -23,7 +23,7 @@ public class SelectedMission : MonoBehaviour {
         // any other state leaves both hidden.
         startObj.SetActive(false);
         equipObj.SetActive(false);
-		if(GamePrefs._gameState == GamePrefs.GameState.world1)
+		if(GamePrefs._gameState == GamePrefs.GameState.StandardMission)
         {
 			// Mission 0 is titled as the tutorial instead of a numbered level.
 			if (GamePrefs.currentMission != 0) {

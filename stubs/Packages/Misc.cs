@@ -1,0 +1,54 @@
+// Stand-ins for small package classes the scripts name: Reaktion.JitterMotion, CnControls.CnInputManager, the Standard Assets' AbstractTargetFollower and PlatformerCharacter2D, SmokeTest.MainGui, DebugConsole, CompleteProject.ShopController.
+using UnityEngine;
+
+namespace Reaktion {
+	// Noise-driven camera shake: render-only, so the stand-in is only switched on and off.
+	public class JitterMotion : MonoBehaviour {
+	}
+}
+
+namespace CnControls {
+	// The virtual joystick's input: the values the host sets on the engine's Input.
+	public static class CnInputManager {
+		public static float GetAxis (string axisName) {
+			return Input.GetAxis(axisName);
+		}
+
+		public static bool GetButtonDown (string buttonName) {
+			return Input.GetButtonDown(buttonName);
+		}
+	}
+}
+
+namespace UnityStandardAssets.Cameras {
+	// Base of the camera rigs that follow a target.
+	public abstract class AbstractTargetFollower : MonoBehaviour {
+	}
+}
+
+namespace UnityStandardAssets.Copy._2D {
+	public class PlatformerCharacter2D : MonoBehaviour {
+		// Runs sideways at 10 units a second (no physics: there is no gravity to end a jump, so none starts).
+		public void Move (float move, bool jump) {
+			transform.position += new Vector3(move * 10f * Time.deltaTime, 0f, 0f);
+		}
+	}
+}
+
+namespace SmokeTest {
+	// Test menu drawn with the immediate-mode GUI while showUI is on (render-only).
+	public class MainGui : MonoBehaviour {
+		public bool showUI;
+	}
+}
+
+// On-screen log console, drawn while show is on (render-only).
+public class DebugConsole : MonoBehaviour {
+	public static bool show;
+}
+
+namespace CompleteProject {
+	// The shop sample's controller; DisplayWeapon only holds a reference to it.
+	public class ShopController : MonoBehaviour {
+	}
+}
