@@ -19,7 +19,7 @@ public class SelectedMission : MonoBehaviour {
 
 
     void OnEnable () {
-        // Both buttons are hidden first. Only world1, SniperMission and world4 reveal equipObj, so
+        // Both buttons are hidden first. Only StandardMission, SniperMission and world4 reveal equipObj, so
         // any other state leaves both hidden.
         startObj.SetActive(false);
         equipObj.SetActive(false);
@@ -196,7 +196,7 @@ public class SelectedMission : MonoBehaviour {
         {
             Title.text = "Drone mission | " + GamePrefs.currentMission;
             _gamePrefs = GameObject.Find("_GamePrefs").GetComponent<GamePrefs>();
-            // This has the same wrap-around index as world1, so mission numbers above
+            // This has the same wrap-around index as StandardMission, so mission numbers above
             // totalMissions reuse earlier level objects.
             int nextworld = 0, tkvadespr = 0;
             while (tkvadespr < GamePrefs.currentMission)

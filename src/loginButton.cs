@@ -18,6 +18,7 @@ public class loginButton :MonoBehaviour {
 	
 	void Start () 
 	{
+		StartCoroutine("KeepCheckingStaus");
 		}
 	
 	public void Singin()

@@ -358,6 +358,8 @@ public class weaponSetup : MonoBehaviour {
 		
 		currentUpgradeProcess = weaponUpgradeINT;
 		
+		// Opened first: its question text is looked up among its active children.
+		UpgradeConfirm.SetActive (true);
 		if (currentUpgradeProcess == 1) {
 			UpgradeConfirm.GetComponentInChildren<Text>().text="Upgrade Tech level?";
 			// Price rises by 1.3x per tech level, offset by 3 levels, then rounds down to a
@@ -368,6 +370,7 @@ public class weaponSetup : MonoBehaviour {
 
 			moneyUpgrade = (int)money;
 			goldUpgrade = 10;	
+			UpgradePriceGold.text="10";
 			UpgradePriceMoney.text=money.ToString("N");
 			goldUpgradeB.SetActive (true);
 			moneyUpgradeB.SetActive (true);
@@ -468,7 +471,6 @@ public class weaponSetup : MonoBehaviour {
 		if (currentUpgradeProcess == 0) {
 			UpgradeConfirm.GetComponentInChildren<Text>().text="NULL ERROR";
 		}
-		UpgradeConfirm.SetActive (true);
 	}
 	
 	/// <summary>

@@ -28,9 +28,8 @@ public class weaponTest : MonoBehaviour {
 	GamePrefs _gamePrefs;
 
 	/// <summary>
-	/// Walks timerSetCount + 1 steps through the list, wrapping to 0 at the last index. A wrapping
-	/// step does not count toward the total, e.g. with 3 weapons and a count of 2 the result is
-	/// index 0.
+	/// Walks timerSetCount + 1 steps through the list, wrapping to 0 at the last index, e.g. with 3
+	/// weapons and a count of 2 the result is index 0.
 	/// </summary>
 	public void ChoseWeaponForTesting(){
 		//This is for selecting weapon for testing
@@ -39,6 +38,7 @@ public class weaponTest : MonoBehaviour {
 		while (i <= PlayerPrefs.GetInt ("timerSetCount",0)){
 			if(selected == posibleWeaponsToTest.Length - 1){
 				selected= 0;
+				i ++;
 			}else{
 
 				selected = selected + 1;

@@ -8,8 +8,10 @@ public class PlayerWeapons : MonoBehaviour {
 	public WeaponBehavior CurrentWeaponBehaviorComponent;
 	public GameObject grenadePrefab;
 
-	// The first weapon is drawn; the others stay put away.
+	// The weapons equipped in the armory (GamePrefs) are the ones carried: the first is drawn, the others stay put away.
 	void Start () {
+		firstWeapon = GamePrefs.currentWeapon1;
+		backupWeapon = GamePrefs.currentWeapon2;
 		for (int i = 0; i < weaponOrder.Length; i++) {
 			weaponOrder[i].SetActive(i == firstWeapon);
 		}
@@ -45,6 +47,8 @@ public class WeaponBehavior : MonoBehaviour {
 		nextShot = Time.time + fireRate;
 		currentMissionValues.bulletsFiredLastMission++;
 		GamePrefs.firedBullets++;
+		// With special ammo on, each shot uses a round of it (inventory item 7); at none left it goes off.
+		if (GamePrefs._UseSpecialAmmo && --GamePrefs.InventoryList[7] < 1) GamePrefs._UseSpecialAmmo = false;
 		Transform view = Camera.main.transform;
 		Vector3 from = view.position, dir = view.forward, hitPoint = Vector3.zero;
 		float nearest = range;

@@ -1,0 +1,41 @@
+// The start: does the engine's part. Registers the scenes, loads "_MasterLevel", runs frames, then
+// taps the buttons named on the command line in order, as a player would, with frames run between
+// taps ("wait:N" runs N more seconds). The engine's log is echoed as it goes.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		EngineHost.EchoLog = true;
+		GameScenes.Register();
+		SceneManager.LoadScene("_MasterLevel");
+		EngineHost.RunSeconds(3f);
+		foreach (string arg in args)
+		{
+			if (EngineHost.QuitRequested) break;
+			float seconds;
+			if (arg.StartsWith("wait:") && float.TryParse(arg.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+			{
+				Console.WriteLine("> wait " + seconds + " s");
+				EngineHost.RunSeconds(seconds);
+				continue;
+			}
+			Console.WriteLine(GameScenes.Press(arg) ? "> pressed " + arg : "> no active, interactable button named " + arg + " (skipped)");
+			EngineHost.RunSeconds(2f);
+		}
+		// What the screen holds at the end: the widgets a player could tap and the texts shown.
+		Console.WriteLine("> buttons: " + string.Join(", ", Object.FindObjectsOfType<Selectable>().Where(s => (s is Button || s is Toggle) && s.IsInteractable()).Select(s => s.name)));
+		Console.WriteLine("> texts: " + string.Join(" | ", Object.FindObjectsOfType<Text>().Where(t => t.text != "").Select(t => t.name + ": " + t.text)));
+		int exceptions = EngineHost.Log.FindAll(l => l.StartsWith("Exception:")).Count;
+		Console.WriteLine("> done: " + EngineHost.Log.Count + " log lines, " + exceptions + " exceptions"
+			+ (EngineHost.QuitRequested ? ", the game quit" : ""));
+		return 0;
+	}
+}
