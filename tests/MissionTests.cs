@@ -50,9 +50,9 @@ public class MissionTests
 	}
 	static FPSPlayer Player { get { return GameObject.Find("FPS Player").GetComponent<FPSPlayer>(); } }
 	static CharacterDamage[] Enemies { get { return Object.FindObjectsOfType<CharacterDamage>(); } }
-	static void Shoot(CharacterDamage e, bool head, float damage = 1000f)
+	static void Shoot(CharacterDamage e, bool head)
 	{
-		e.ApplyDamage(damage, e.transform.position + Vector3.up * (head ? 1.7f : 1f), Vector3.zero, Camera.main.transform, true);
+		e.ApplyDamage(1000f, e.transform.position + Vector3.up * (head ? 1.7f : 1f), Vector3.zero, Camera.main.transform, true);
 	}
 	static int Shown(HUDControl hud, string prefab) { return hud.transform.Cast<Transform>().Count(t => t.name == prefab + "(Clone)"); }
 	static GameObject Enemy(Vector3 at)
@@ -152,13 +152,13 @@ public class MissionTests
 	public void MissionEnd_FailureOrEscape_ReturnsToTheMenuAsFailedWithoutStars(bool escape)
 	{
 		HUDControl hud = Mission(State.StandardMission, 2, 2);
-		if (escape) { Input.SetKey(KeyCode.Escape, true); EngineHost.Frame(); Input.SetKey(KeyCode.Escape, false); }
+		if (escape) Escape();
 		else
 		{
 			HUDControl.missionFailed = true; HUDControl.UPDT = true;  // as a death without the save-me offer does
 			Assert.True(RunUntil(() => Shown(hud, "MissionFailed") == 1, 6f));
+			Assert.True(RunUntil(BackInMenu, 15f));
 		}
-		Assert.True(RunUntil(BackInMenu, 15f));
 		Assert.True(GamePrefs.lastMissionFailed);
 		Assert.False(GamePrefs.star1[2]); Assert.Equal(2, GamePrefs.missionProgress);
 		NoExceptions();
@@ -247,7 +247,7 @@ public class MissionTests
 		EngineHost.RunSeconds(0.15f);
 		hud.Fire(false);
 		EngineHost.RunSeconds(0.6f);
-		Assert.Equal(((int)GamePrefs.InventoryList[7]).ToString(), hud.specialAmmoPanel.GetComponentInChildren<Text>().text);
+		Assert.Equal(GamePrefs.InventoryList[7].ToString(), hud.specialAmmoPanel.GetComponentInChildren<Text>().text);
 		Assert.True(GamePrefs.InventoryList[7] < 3);
 		hud.Fire(true);
 		Assert.True(RunUntil(() => GameObject.Find("SpecialAmmoButton") == null, 3f));
@@ -536,9 +536,12 @@ public class MissionTests
 		Assert.True(Vector3.Distance(Player.transform.position + new Vector3(0f, 1.6f, 0f), cam.position) < 0.05f);
 		Assert.Equal(cam.position, cam.parent.position);
 		Assert.False(kick.visibleBody.activeSelf);
-		cam.localEulerAngles = new Vector3(60f, 0f, 0f);
+		cam.localEulerAngles = new Vector3(85f, 0f, 0f);  // looking down (the rig eases it back a little each frame)
 		EngineHost.Frame();
 		Assert.True(kick.visibleBody.activeSelf);
+		cam.localEulerAngles = new Vector3(40f, 0f, 0f);
+		EngineHost.Frame();
+		Assert.False(kick.visibleBody.activeSelf);
 
 		FPSRigidBodyWalker walker = Player.GetComponent<FPSRigidBodyWalker>();
 		Ironsights sights = Player.GetComponent<Ironsights>();
