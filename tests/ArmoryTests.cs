@@ -14,7 +14,6 @@ public class ArmoryTests
 	{
 		foreach (string n in names) { Assert.True(GameScenes.Press(n), "no active button " + n); EngineHost.RunFrames(10); }
 	}
-	static void Clean() { Assert.Null(Game.FirstException()); }
 	// A fresh save (the first launch's daily reward closed), the armory open, the balances given.
 	static void Armory(int gold = 0, int money = 0)
 	{
@@ -59,7 +58,7 @@ public class ArmoryTests
 		Assert.True(GamePrefs.OwnedWeapons[1]);
 		Assert.Equal(80, GamePrefs.gold);
 		Assert.Equal(1, GamePrefs.currentWeapon1);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -93,7 +92,7 @@ public class ArmoryTests
 		Tap("WeaponListStats/EquipBackup");
 		Assert.Equal(2, GamePrefs.currentWeapon2); Assert.Equal(2, pw.backupWeapon); Assert.Equal(2, PlayerPrefs.GetInt("backupWeapon"));
 		Assert.Equal(5, GamePrefs.currentWeapon1);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -124,7 +123,7 @@ public class ArmoryTests
 		Assert.Equal(51, PlayerPrefsX.GetIntArray("InventoryList")[5]);
 		Assert.Contains(EngineHost.Log, l => l.StartsWith("Achievement ACHIEVEMENT_ID_PLACEHOLDER_1 100% reported"));
 		Assert.DoesNotContain(EngineHost.Log, l => l.StartsWith("Achievement ACHIEVEMENT_ID_PLACEHOLDER_2"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -153,7 +152,7 @@ public class ArmoryTests
 		Assert.False(Shown("SpecialOfferPanel"));
 		Game.Launch();
 		Assert.True(GamePrefs.OwnedWeapons[4]); Assert.Equal(5, GamePrefs.gold);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	// ---- the rules ----
@@ -182,7 +181,7 @@ public class ArmoryTests
 		GamePrefs.gold = 60;
 		Tap("MoreMoneyClose", "SelectWeapon5", "BuyGold", "ConfirmBuy");
 		Assert.Equal(0, GamePrefs.gold); Assert.True(GamePrefs.OwnedWeapons[5]); Assert.False(Shown("MoreGold"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -206,7 +205,7 @@ public class ArmoryTests
 		Assert.Equal(!owned, Shown("BuyPanel"));
 		Assert.Equal(equip, Shown("EquipPanel"));
 		Assert.Equal(owned, Shown("UpgradeButtons"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -222,7 +221,7 @@ public class ArmoryTests
 		GamePrefs._gameState = GamePrefs.GameState.SniperMission;
 		Tap("PrimarySlot", "SelectWeapon5", "Equip");
 		Assert.Equal(5, GamePrefs.currentWeapon2); Assert.Equal(3, GamePrefs.currentWeapon1);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -257,7 +256,7 @@ public class ArmoryTests
 		Assert.Equal("5/5", Text("Damage")); Assert.False(Get<Button>("Upgrade1").interactable);
 		Game.Launch();
 		Assert.Equal(5, GamePrefs.techLevel); Assert.Equal(3, GamePrefs.WeaponUpgrades2[3]); Assert.Equal(730, GamePrefs.gold);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -277,7 +276,7 @@ public class ArmoryTests
 		Assert.Equal(0, GamePrefs.gold); Assert.False(Shown("UnlockSlot3"));
 		Game.Launch();
 		Assert.True(GameSettings.slot2Unlock); Assert.True(GameSettings.slot3Unlock);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -300,7 +299,7 @@ public class ArmoryTests
 		Assert.Equal(new[] { 1, 4, 3 }, new[] { GamePrefs.inventorySlot1, GamePrefs.inventorySlot2, GamePrefs.inventorySlot3 });
 		Assert.Equal(0, GamePrefs.gold);
 		Assert.Equal("Turret", Text("Slot2Name"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -314,7 +313,7 @@ public class ArmoryTests
 		PlayerPrefs.SetInt("timerSetCount", count); PlayerPrefs.Save();
 		Game.Launch();
 		Assert.Equal(weapon, Text("WeaponTrial/WeaponName"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -341,6 +340,6 @@ public class ArmoryTests
 		EngineHost.RunSeconds(8);
 		Assert.True(Shown("FPS Player"));
 		Assert.Equal(until, PlayerPrefs.GetString("timerCountdown"));
-		Clean();
+		Game.NoExceptions();
 	}
 }

@@ -39,9 +39,9 @@ static class Game
 		EngineHost.RunFrames(10);
 	}
 
-	/// <summary>The first "Exception:" line of the engine's log, or null.</summary>
-	public static string FirstException()
+	/// <summary>Fails with the first "Exception:" line of the engine's log, if there is one.</summary>
+	public static void NoExceptions()
 	{
-		return EngineHost.Log.Find(l => l.StartsWith("Exception:"));
+		Assert.Null(EngineHost.Log.Find(l => l.StartsWith("Exception:")));
 	}
 }

@@ -25,7 +25,6 @@ public class MenuTests
 		EngineHost.RunFrames(3);
 	}
 	static void Escape() { Input.SetKey(KeyCode.Escape, true); EngineHost.Frame(); Input.SetKey(KeyCode.Escape, false); EngineHost.Frame(); }
-	static void Clean() { Assert.Null(Game.FirstException()); }
 	// A fresh save that has been written once: the first launch's daily reward cards closed (cash 100, gold 1).
 	static void FreshSave()
 	{
@@ -59,7 +58,7 @@ public class MenuTests
 		Assert.Equal(100, GamePrefs.money);
 		Assert.False(GamePrefs.tutorialMode);
 		Assert.Equal(0, GamePrefs.DaysPlayed);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -81,7 +80,7 @@ public class MenuTests
 		Assert.True(EngineHost.QuitRequested);
 		Game.Launch();
 		Assert.False(GameSettings.inGameSound);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -102,7 +101,7 @@ public class MenuTests
 		Assert.NotNull(Obj("Canvas/FadeIn(Clone)"));
 		Tap("ControlsJoystick");
 		Assert.Equal(GameSettings.GameControlls.joystickMobile, GameSettings._GameControlls);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -127,7 +126,7 @@ public class MenuTests
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<GamePrefs>());
 		Assert.Same(prefs, Obj("_GamePrefs"));
 		Assert.Contains(EngineHost.Log, l => l.StartsWith("Analytics event: LevelStart!!level***A_000!!gunSlot1***_A_000_Weapon0!!gunSlot2***_A_000_Weapon0"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -148,7 +147,7 @@ public class MenuTests
 		Assert.True(Get<AudioSource>("AudioMenu/Switch").isPlaying);
 		Tap("MapButton0", "EquipButton", "PlayButton");
 		Assert.False(music.isPlaying);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -170,7 +169,7 @@ public class MenuTests
 		Assert.False(Get<Toggle>("Music").isOn);
 		Assert.False(Get<Toggle>("Sound").isOn);
 		Assert.True(Get<Toggle>("Graphics2").isOn);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -197,7 +196,7 @@ public class MenuTests
 		Assert.Equal(new[] { 301, 4 }, new[] { GamePrefs.money, GamePrefs.gold });
 		Game.Launch();
 		Assert.Equal(new[] { 301, 4, 1 }, new[] { GamePrefs.money, GamePrefs.gold, GamePrefs.InventoryList[5] });
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -240,7 +239,7 @@ public class MenuTests
 			Click(UnityEngine.Object.FindObjectsOfType<GPGtrophy>().Single(t => t.AchId == id));
 			Assert.Null(Obj("RewardPanel"));
 			Assert.Equal(new[] { 20100, 31 }, new[] { GamePrefs.money, GamePrefs.gold });
-			Clean();
+			Game.NoExceptions();
 		}
 		finally { Social.localUser.SetAuthenticated(false); }
 	}
@@ -266,7 +265,7 @@ public class MenuTests
 		Assert.Equal(21, GamePrefs.gold);
 		Game.Launch();
 		Assert.Equal(21, GamePrefs.gold);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -283,7 +282,7 @@ public class MenuTests
 		Tap(panel + "OK");
 		Assert.True(Obj("MapSelect").activeSelf);
 		Assert.Equal(failed ? new[] { 9, 900, 90 } : new[] { 1, 100, 0 }, new[] { PlayerPrefs.GetInt("gold"), PlayerPrefs.GetInt("money"), PlayerPrefs.GetInt("experience") });
-		Clean();
+		Game.NoExceptions();
 	}
 
 	// ---- the rules the jobs rest on ----
@@ -325,7 +324,7 @@ public class MenuTests
 		Assert.Equal(new bool[100], PlayerPrefsX.GetBoolArray("star1sniper"));
 		Assert.True(PlayerPrefsX.GetBoolArray("star1World4")[0]);
 		Assert.Equal(new[] { 3, 4 }, new[] { GamePrefs.missionProgress, GamePrefs.getStarsCount() });
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -352,7 +351,7 @@ public class MenuTests
 		Assert.InRange(day, after < 7 ? after : 1, after < 7 ? after : 5);
 		Assert.Equal("Day " + after + " reward", Text("RewardStatus"));
 		Assert.Equal("You recived " + 100 * (day + 1) + " cash", Cards()[0]);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -384,7 +383,7 @@ public class MenuTests
 		EngineHost.RunSeconds(0.2f);
 		Assert.False(MenuControl.pause);
 		Assert.False(m.PauseButton.activeSelf);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -401,7 +400,7 @@ public class MenuTests
 		Menu.backbutton();
 		foreach (string n in shown.Split(' ')) Assert.True(Panel(n).activeSelf, n);
 		foreach (string n in hidden.Split(' ', StringSplitOptions.RemoveEmptyEntries)) Assert.False(Panel(n).activeSelf, n);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -433,7 +432,7 @@ public class MenuTests
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { GamePrefs.currentMission, GamePrefs._selectedMission, PlayerPrefs.GetInt("currentMission") });
 		Assert.True(Obj("Level1/Selected").activeSelf);
 		Assert.Null(Obj("Level4/Selected"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -455,7 +454,7 @@ public class MenuTests
 			new[] { "Reward1", "Reward2", "Reward3" }.Select(n => Text("MissionSelect/" + n).TrimEnd()));
 		Assert.True(Obj("EquipButton").activeSelf);
 		Assert.Null(Obj("StartButton"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -480,7 +479,7 @@ public class MenuTests
 		Assert.NotNull(Obj("FPS Player"));
 		Assert.Equal(prefab + "(Clone)", Assert.Single(UnityEngine.Object.FindObjectsOfType<WaveManager>()).name);
 		Assert.Equal(map == 4 ? 0 : mission, GamePrefs.currentMission);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -507,7 +506,7 @@ public class MenuTests
 		mm.ChangeMusic(2);
 		Assert.False(Music.isPlaying);
 		Assert.Equal(clip ?? "Reward", Music.clip.name);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -525,7 +524,7 @@ public class MenuTests
 		Tap("RewardClose");
 		Assert.Equal(new[] { before[0] + money, before[1] + gold, item1, item5, item7 },
 			new[] { GamePrefs.money, GamePrefs.gold, GamePrefs.InventoryList[1], GamePrefs.InventoryList[5], GamePrefs.InventoryList[7] });
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -548,7 +547,7 @@ public class MenuTests
 		Assert.Equal(new[] { gold, money, 1, 3, 3, 1, 1 }, new[] { GamePrefs.gold, GamePrefs.money, GamePrefs.adverts, GamePrefs.moneyMultiplyer,
 			GamePrefs.goldMultiplyer, GamePrefs.unlockedGoldOnly, GamePrefs.unlockedNonGold });
 		Assert.Equal(Enumerable.Repeat(1, 7), Enumerable.Range(1, 7).Select(i => PlayerPrefs.GetInt("fps001_permanent_" + i)));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -567,7 +566,7 @@ public class MenuTests
 		Assert.Equal(6, PlayerPrefs.GetInt("gold"));
 		Tap("RestorePurchases");
 		Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = Android", EngineHost.Log);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -594,7 +593,7 @@ public class MenuTests
 		Game.Launch();
 		Assert.Contains("Warning: <b> This is first start </b>", EngineHost.Log);
 		Assert.Equal(0, GamePrefs.gold);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -619,7 +618,7 @@ public class MenuTests
 		Tap("Resume");
 		Assert.Null(Obj("PauseMenu"));
 		Assert.False(Music.isPlaying);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -650,7 +649,7 @@ public class MenuTests
 		EngineHost.Frame();
 		Assert.True(st.mapSelect.gameObject.activeSelf);
 		Assert.False(st.mainMenu.gameObject.activeSelf);
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -674,7 +673,7 @@ public class MenuTests
 		new GameObject("Loader").AddComponent<loadWhat>().LoadEnviroment("CityHuge");
 		EngineHost.Frame();
 		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == "WayPoints"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -694,7 +693,7 @@ public class MenuTests
 		EngineHost.Frame();
 		Assert.Equal(0, HUDControl.multiKill);
 		Assert.Null(Obj("Kill"));
-		Clean();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -713,7 +712,7 @@ public class MenuTests
 			GPGinit.incrementQuest(id, 1000);
 			Assert.Equal(100, percent());
 			Assert.Equal(1550, PlayerPrefs.GetInt("ach_" + id));
-			Clean();
+			Game.NoExceptions();
 		}
 		finally { Social.localUser.SetAuthenticated(false); }
 	}

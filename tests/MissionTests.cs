@@ -59,7 +59,6 @@ public class MissionTests
 	{
 		return Object.Instantiate(GameObject.Find("_GamePrefs").GetComponent<GameSettings>().AllZombies[0], at, Quaternion.identity);
 	}
-	static void NoExceptions() { Assert.Null(Game.FirstException()); }
 
 	// ---- job 15: the HUD's start and its events ----
 	[Fact]
@@ -84,7 +83,7 @@ public class MissionTests
 		Load(State.StandardMission, 2, 2);
 		Assert.Equal(0, PlayerPrefs.GetInt("playagain"));
 		Assert.Equal(0, GamePrefs.InventoryList[5]);  // gifts only on the very first mission
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -115,7 +114,7 @@ public class MissionTests
 		Assert.InRange(mid, 61, 99);
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal("60", hud.playerEnergy.text); Assert.Equal(60f, hud.HealthSlider.value); Assert.Equal(60f, GamePrefs.EnergyCount);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	// ---- job 16: the mission's end ----
@@ -143,7 +142,7 @@ public class MissionTests
 		Assert.Equal(progressAfter, GamePrefs.missionProgress);
 		Assert.False(GamePrefs.lastMissionFailed);
 		Assert.Equal(1f, Time.timeScale);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -161,7 +160,7 @@ public class MissionTests
 		}
 		Assert.True(GamePrefs.lastMissionFailed);
 		Assert.False(GamePrefs.star1[2]); Assert.Equal(2, GamePrefs.missionProgress);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -178,7 +177,7 @@ public class MissionTests
 		Assert.Equal("Time's Up!", hud.MissionSuccsesPrefab.GetComponentInChildren<Text>().text);
 		Assert.True(RunUntil(BackInMenu, 20f));
 		Assert.False(GamePrefs.star1[0]); Assert.Equal(0, GamePrefs.missionProgress);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	// ---- job 17: the HUD's buttons ----
@@ -209,7 +208,7 @@ public class MissionTests
 		Assert.Equal(20f, hud.sniperCam.fieldOfView);
 		GameScenes.Press("ZoomButton"); EngineHost.Frame();
 		Assert.False(hud.sniperzoomreticle.activeSelf);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -256,7 +255,7 @@ public class MissionTests
 
 		Assert.True(GameScenes.Press("PauseMenuButton"));
 		Assert.NotNull(hud.transform.Find("PauseMenu"));
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	// ---- job 18: the waves ----
@@ -280,7 +279,7 @@ public class MissionTests
 		Assert.True(BackInMenu());
 		Assert.Equal(kills, GamePrefs.enemieskilled); Assert.Equal(kills, GamePrefs.EnemiesKilledLastMission);
 		Assert.True(GamePrefs.star1[2]); Assert.Equal(3, GamePrefs.missionProgress);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -299,7 +298,7 @@ public class MissionTests
 		Assert.False(s[0].pauseSpawning || s[1].pauseSpawning);
 		Assert.True(waves.waves[1].NpcSpawners.All(x => x.pauseSpawning));
 		Assert.Equal(1, PlayerPrefs.GetInt("lastspawnpoint"));
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Theory]
@@ -314,7 +313,7 @@ public class MissionTests
 		Assert.Equal(!fog, GameObject.Find("SkyDOM") != null);
 		Assert.Equal(npcs, WaveManager.newNPCtotal);
 		Assert.Equal(water, CountRoots("Water(Clone)"));
-		NoExceptions();
+		Game.NoExceptions();
 	}
 	static int CountRoots(string name) { int n = 0; while (GameObject.Find(name)) { n++; Object.DestroyImmediate(GameObject.Find(name)); } return n; }
 
@@ -344,7 +343,7 @@ public class MissionTests
 			Assert.True(hud.HUDOBJ.activeSelf); Assert.Equal(0f, fader.color.a);
 			Assert.False(Player.GetComponent<InputControl>().forwardHold);
 		}
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -370,7 +369,7 @@ public class MissionTests
 		Assert.True(mark == null); Assert.False(checkpoint.check); Assert.True(PointWalker.finished);
 		Assert.Equal(1, PointWalker.waypointIndex);
 		Assert.True(RunUntil(() => Enemies.Length > 0, 3f));
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	// ---- job 20: save me ----
@@ -404,7 +403,7 @@ public class MissionTests
 		Assert.True(RunUntil(() => Shown(hud, "MissionFailed") == 1, 6f));
 		Assert.True(RunUntil(BackInMenu, 15f));
 		Assert.True(GamePrefs.lastMissionFailed);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	// ---- job 21: the enemy's gear ----
@@ -448,7 +447,7 @@ public class MissionTests
 		Assert.True(held == null); Assert.True(helm != null);
 		EngineHost.RunSeconds(2f);
 		Assert.True(helm == null && prop == null && enemy != null);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	// ---- job 22: hazards and movers ----
@@ -489,7 +488,7 @@ public class MissionTests
 		zone.SendMessage("OnTriggerEnter", player);
 		Assert.Equal(0f, Player.hitPoints); Assert.True(HUDControl.missionFailed);  // a second death: no offer
 		Assert.Null(hud.transform.Find("SaveMe"));
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -522,7 +521,7 @@ public class MissionTests
 		Assert.Equal(1f, shot.transform.forward.x, 3);
 		shot.SetActive(false);
 		Assert.Equal(1f, Time.timeScale);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	// ---- job 23: camera and markers ----
@@ -566,7 +565,7 @@ public class MissionTests
 		Assert.True(Vector3.Dot(looker.transform.forward, new Vector3(10f, 0f, 22f).normalized) > 0.99f);
 		look.inverted = true; EngineHost.Frame();
 		Assert.True(Vector3.Dot(looker.transform.forward, new Vector3(-10f, 0f, -22f).normalized) > 0.99f);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -604,7 +603,7 @@ public class MissionTests
 		Assert.Equal(Screen.width - 20f, edge.position.x); Assert.Equal(new Vector2(-100f, -100f), (Vector2)shown.position);
 		enemy.SetActive(false);
 		Assert.Null(shown.GetComponent<Image>()); Assert.Null(edge.GetComponent<Image>());
-		NoExceptions();
+		Game.NoExceptions();
 	}
 
 	[Fact]
@@ -637,6 +636,6 @@ public class MissionTests
 		blit.FilmStop();
 		EngineHost.RunSeconds(4f);
 		Assert.Equal(1f, screens.dieTransition.GetFloat("_Cutoff"), 3);
-		NoExceptions();
+		Game.NoExceptions();
 	}
 }
