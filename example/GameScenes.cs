@@ -150,8 +150,8 @@ public static class GameScenes
 
 		// World select, sign-in and the menu's doors.
 		Transform mt = map.transform;
-		Button[] worlds = new Button[5];
-		for (int i = 0; i < 5; i++) { int k = i; worlds[i] = Btn("MapButton" + i, mt, () => lh.SelectMapType(k)); worlds[i].onClick.AddListener(au.SelectPlay); }
+		Button[] worlds = new Button[4];
+		for (int i = 0; i < 4; i++) { int k = i; worlds[i] = Btn("MapButton" + i, mt, () => lh.SelectMapType(k)); worlds[i].onClick.AddListener(au.SelectPlay); }
 		worlds[1].interactable = false; worlds[3].interactable = false;
 		Btn("SettingsButton", mt, () => settings.SetActive(true));
 		Btn("StoreButton", mt, () => store.SetActive(true));
@@ -389,10 +389,6 @@ public static class GameScenes
 		Transform stats = Obj("WeaponListStats", panel.transform).transform;
 		foreach (string c in new[] { "c1", "c2", "c3", "c4", "c5", "name" }) Txt(c, stats);
 		weponlist[] list = new weponlist[Weapons];
-		Btn("Buy", stats, () => list[GamePrefs.currentWeaponList].buyWeapon());
-		Btn("Upgrade", stats, () => list[GamePrefs.currentWeaponList].upgrade());
-		Btn("Equip", stats, () => list[GamePrefs.currentWeaponList].equip());
-		Btn("EquipBackup", stats, () => list[GamePrefs.currentWeaponList].equipBackup());
 		for (int n = 0; n < Weapons; n++)
 		{
 			GameObject e = Obj("WeaponListItem" + n, panel.transform, typeof(Button), typeof(weponlist));
@@ -402,6 +398,11 @@ public static class GameScenes
 			l.weaponNum = n; l.WeaponImg = gs.WeaponSprites; l.WeaponImgPrim = prim.gameObject; l.weaponStats = stats.gameObject;
 			l.Equiped = Obj("Equiped", e.transform); l.Owned = Obj("Owned", e.transform); l.weaponCamObj = cam; l.PlayerObj = player;
 		}
+		// As a scene wires them: to one entry (the methods act on the selected GamePrefs.currentWeaponList).
+		Btn("Buy", stats, list[0].buyWeapon);
+		Btn("Upgrade", stats, list[0].upgrade);
+		Btn("Equip", stats, list[0].equip);
+		Btn("EquipBackup", stats, list[0].equipBackup);
 	}
 
 	static GameObject[] WeaponObjects(Transform parent)

@@ -1,6 +1,7 @@
 // The start: does the engine's part. Registers the scenes, loads "_MasterLevel", runs frames, then
 // taps the buttons named on the command line in order, as a player would, with frames run between
-// taps ("wait:N" runs N more seconds). The engine's log is echoed as it goes.
+// taps ("wait:N" runs N more seconds, "hit:N" deals N damage to the player). The engine's log
+// is echoed as it goes.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -20,11 +21,24 @@ static class Program
 		foreach (string arg in args)
 		{
 			if (EngineHost.QuitRequested) break;
-			float seconds;
+			float seconds, damage;
 			if (arg.StartsWith("wait:") && float.TryParse(arg.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
 			{
 				Console.WriteLine("> wait " + seconds + " s");
 				EngineHost.RunSeconds(seconds);
+				continue;
+			}
+			// "hit:N": N damage to the player, as an enemy's attack delivers it.
+			if (arg.StartsWith("hit:") && float.TryParse(arg.Substring(4), NumberStyles.Float, CultureInfo.InvariantCulture, out damage))
+			{
+				FPSPlayer player = Object.FindObjectOfType<FPSPlayer>();
+				Console.WriteLine(player == null ? "> no player to hit (skipped)" : "> hit " + damage);
+				if (player != null)
+				{
+					try { player.ApplyDamage(damage); }
+					catch (Exception e) { Debug.LogException(e); }
+				}
+				EngineHost.RunSeconds(2f);
 				continue;
 			}
 			Console.WriteLine(GameScenes.Press(arg) ? "> pressed " + arg : "> no active, interactable button named " + arg + " (skipped)");

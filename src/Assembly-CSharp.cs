@@ -485,7 +485,7 @@ if(GamePrefs.money>=_Money){
  }
  /// <summary>
  /// Achievements are checked against the counts at indices 5, 1 and 7, and then the whole list is
- /// saved.
+ /// saved with the balances paid.
  /// </summary>
  void SaveIt(){
  Debug.Log("SAVE");
@@ -505,6 +505,7 @@ if(GamePrefs.money>=_Money){
  
     PlayerPrefsX.SetIntArray("InventoryList", GamePrefs.InventoryList);
     PlayerPrefs.SetInt("inventorySlot1", GamePrefs.inventorySlot1);
+    GamePrefs.savePrefs();
  }
  
   /// <summary>
@@ -652,9 +653,9 @@ public AudioMixer VoiceOver;
           
           
           if (PlayerPrefsX.GetBool("VoiceOver",true)) {
-         defaultSound.FindSnapshot ("On").TransitionTo (.5f);
+         VoiceOver.FindSnapshot ("On").TransitionTo (.5f);
        }else{
-        defaultSound.FindSnapshot ("Mute").TransitionTo (.5f);
+        VoiceOver.FindSnapshot ("Mute").TransitionTo (.5f);
           }
  // The volume is captured here so that musicFade can restore it after fading to zero.
  initialvolume=audioS.volume;

@@ -173,7 +173,7 @@ public class weponlist : MonoBehaviour {
 			// aren't owned.
 			if(child.name == ("Equip"))
 			{				
-				if (GamePrefs.currentWeapon1 == weaponNum)
+				if (GamePrefs.currentWeapon1 == GamePrefs.currentWeaponList)
 				{
 					child.gameObject.SetActive(false);
 				}
@@ -251,7 +251,7 @@ public class weponlist : MonoBehaviour {
 
 		weaponStats.SetActive (true);
 		Debug.Log (playweapons.firstWeapon);
-		WeaponImgPrim.GetComponent<Image>().sprite = WeaponImg[weaponNum];
+		WeaponImgPrim.GetComponent<Image>().sprite = WeaponImg[GamePrefs.currentWeaponList];
 		
 	}
 	

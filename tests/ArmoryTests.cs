@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,7 +29,7 @@ public class ArmoryTests
 	[Fact]
 	public void Job11_WeaponShop_BuyForGoldThroughConfirmation_EquipsAsMain_SavesAndWritesKeysOnLeaving()
 	{
-		Armory(gold: 100);
+		Armory(gold: 100, money: 5000);
 		Tap("SelectWeapon1");
 		Assert.Equal("Weapon1", Row(1).Tittle.text);
 		Assert.True(Shown("BuyPanel")); Assert.False(Shown("EquipPanel"));
@@ -48,11 +49,27 @@ public class ArmoryTests
 		Assert.Equal(150f, PlayerPrefs.GetFloat("_damage"));
 		Assert.False(PlayerPrefs.HasKey("_firerate"));
 
+		Tap("Upgrade2", "UpgradeForMoney");
+		Assert.Equal("0.25", Text("FireRate"));
+
+		// The next mission's main weapon fires with the saved upgrades: a shot every 0.25 s.
 		Tap("PlayButton");
-		EngineHost.RunSeconds(2);
-		Assert.Equal(0.3f, PlayerPrefs.GetFloat("_firerate"));
+		EngineHost.RunSeconds(8);
+		Assert.Equal(0.25f, PlayerPrefs.GetFloat("_firerate"));
 		Assert.Equal(10, PlayerPrefs.GetInt("_ammoSlot"));
 		Assert.True(GamePrefs.handgun1);
+		WeaponBehavior main = Get<PlayerWeapons>("FPS Weapons").CurrentWeaponBehaviorComponent;
+		Assert.Equal("Weapon1", main.name);
+		Assert.Equal(PlayerPrefs.GetFloat("_damage"), main.damage); Assert.Equal(10, main.bulletsPerClip);
+		Assert.True(GameScenes.Press("FireButton"));
+		var shots = new List<float>();
+		for (int f = 0; f < 60 && shots.Count < 2; f++)
+		{
+			int fired = currentMissionValues.bulletsFiredLastMission;
+			EngineHost.Frame();
+			if (currentMissionValues.bulletsFiredLastMission > fired) shots.Add(Time.time);
+		}
+		Assert.InRange(shots[1] - shots[0], 0.25f, 0.29f);
 
 		Game.Launch();
 		Assert.True(GamePrefs.OwnedWeapons[1]);
@@ -124,6 +141,8 @@ public class ArmoryTests
 		Assert.Contains(EngineHost.Log, l => l.StartsWith("Achievement ACHIEVEMENT_ID_PLACEHOLDER_1 100% reported"));
 		Assert.DoesNotContain(EngineHost.Log, l => l.StartsWith("Achievement ACHIEVEMENT_ID_PLACEHOLDER_2"));
 		Game.NoExceptions();
+		Game.Launch();
+		Assert.Equal(5, GamePrefs.gold); Assert.Equal(0, GamePrefs.money); Assert.Equal(51, GamePrefs.InventoryList[5]);
 	}
 
 	[Fact]
@@ -139,6 +158,8 @@ public class ArmoryTests
 		Assert.True(PlayerPrefs.HasKey("timerCountdown"));
 		EngineHost.RunSeconds(8);
 		Assert.True(Shown("FPS Player")); Assert.True(Shown("TestMission(Clone)")); Assert.False(Shown("ScreenPanels"));
+		Assert.Equal("Weapon4", Get<PlayerWeapons>("FPS Weapons").CurrentWeaponBehaviorComponent.name);
+		Assert.True(Shown("Weapon4")); Assert.False(Shown("Weapon0"));
 
 		GamePrefs.gold = 30;
 		Get<ScreenManager>("_GamePrefs").LoadMaster();  // as the HUD's trial timer does when it runs out
@@ -332,6 +353,7 @@ public class ArmoryTests
 		Assert.Equal(GamePrefs.GameState.StandardMission, GamePrefs._gameState);
 		Assert.True(Shown("SpecialOfferPanel")); Assert.Equal("25", Text("NewPrice"));
 		Assert.Equal(until, PlayerPrefs.GetString("timerCountdown"));
+		Assert.False(GameScenes.Press("MapButton4"));  // no world button leads to the trial's state
 		GamePrefs.gold = 24;
 		Tap("OfferBuy");
 		Assert.True(Shown("MoreGold")); Assert.Equal(24, GamePrefs.gold); Assert.False(GamePrefs.OwnedWeapons[4]);

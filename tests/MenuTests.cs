@@ -163,6 +163,7 @@ public class MenuTests
 		Game.Launch();
 		Assert.False(GameSettings.inGameMusic);
 		Assert.False(GameSettings.inGameSound);
+		Assert.Equal("Mute", Get<musicManager>("musicManager").defaultSound.currentSnapshot.name);
 		Assert.Equal(2, GameSettings.graphicsQ);
 		Assert.False(Get<AudioSource>("musicManager").isPlaying);
 		Tap("SettingsButton");

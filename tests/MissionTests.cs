@@ -168,9 +168,11 @@ public class MissionTests
 	{
 		HUDControl hud = Mission(State.TestWeapon, 0, 0, "TESTRANGE");
 		Text clock = hud.timerObject.GetComponentInChildren<Text>();
+		Assert.True(GameScenes.Press("FireButton"));  // steady fire: the trial's unlimited spawners never end a wave
 		Assert.True(hud.timerObject.activeSelf);
 		EngineHost.RunSeconds(29f);
 		Assert.InRange(int.Parse(clock.text.Substring(2)), 25, 35);
+		Assert.True(HUDControl.zombieCount > 5);
 		Assert.False(HUDControl.missionComplete || GamePrefs.star1[0]);
 		Assert.True(RunUntil(() => clock.text == "0:0", 30f));
 		Assert.True(RunUntil(() => Shown(hud, "MissionSuccess") == 1, 6f));

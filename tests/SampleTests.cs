@@ -118,6 +118,19 @@ public class SampleTests
 	}
 
 	[Fact]
+	public void DescriptionLabels_AreShownEachFrameWhileTheirObjectIsActive()
+	{
+		EngineHost.Reset();
+		var label = new GameObject("Description").AddComponent<MB_ExampleSkinnedMeshDescription>();
+		EngineHost.Frame();
+		Assert.Single(EngineHost.GuiLabels);
+		Assert.StartsWith("Mesh Renderer objects have been baked into a skinned mesh.", EngineHost.GuiLabels[0]);
+		label.gameObject.SetActive(false);
+		EngineHost.Frame();
+		Assert.Empty(EngineHost.GuiLabels);
+	}
+
+	[Fact]
 	public void HelperScripts_SetUpTheirObjects()
 	{
 		EngineHost.Reset();

@@ -18,7 +18,8 @@ public class CharacterDamage : MonoBehaviour {
 	}
 
 	// Counts the kill, tells the wave that lists its spawner (the wave's last kill starts the next
-	// StartWave) and removes the body.
+	// StartWave; a spawner with unlimitedSpawning never runs out, so its kills end no wave) and
+	// removes the body.
 	public void Die () {
 		if (dead) return;
 		dead = true;
@@ -28,7 +29,7 @@ public class CharacterDamage : MonoBehaviour {
 		if (headHit) HUDControl.headShoot = true;
 		HUDControl.UPDT = true;
 		WaveManager manager = spawner ? Wave() : null;
-		if (manager && ++manager.killedNpcs == manager.NpcsToSpawn) manager.StartCoroutine(manager.StartWave());
+		if (manager && !spawner.unlimitedSpawning && ++manager.killedNpcs == manager.NpcsToSpawn) manager.StartCoroutine(manager.StartWave());
 		Destroy(gameObject);
 	}
 

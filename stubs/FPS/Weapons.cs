@@ -8,14 +8,25 @@ public class PlayerWeapons : MonoBehaviour {
 	public WeaponBehavior CurrentWeaponBehaviorComponent;
 	public GameObject grenadePrefab;
 
-	// The weapons equipped in the armory (GamePrefs) are the ones carried: the first is drawn, the others stay put away.
+	// The weapons equipped in the armory (GamePrefs) are the ones carried: the first is drawn (in a
+	// weapon trial, the weapon under trial), the others stay put away. The main and the backup weapon
+	// take the damage, fire rate and magazine the armory saved for them.
 	void Start () {
-		firstWeapon = GamePrefs.currentWeapon1;
+		firstWeapon = GamePrefs._gameState == GamePrefs.GameState.TestWeapon ? GamePrefs.currentWeaponToTest : GamePrefs.currentWeapon1;
 		backupWeapon = GamePrefs.currentWeapon2;
 		for (int i = 0; i < weaponOrder.Length; i++) {
 			weaponOrder[i].SetActive(i == firstWeapon);
 		}
 		CurrentWeaponBehaviorComponent = weaponOrder[firstWeapon].GetComponent<WeaponBehavior>();
+		TakeSaved(weaponOrder[GamePrefs.currentWeapon1].GetComponent<WeaponBehavior>(), "");
+		TakeSaved(weaponOrder[backupWeapon].GetComponent<WeaponBehavior>(), "Backup");
+		Debug.Log(name + " draws " + weaponOrder[firstWeapon].name);
+	}
+
+	static void TakeSaved (WeaponBehavior weapon, string suffix) {
+		if (PlayerPrefs.HasKey("_damage" + suffix)) weapon.damage = PlayerPrefs.GetFloat("_damage" + suffix);
+		if (PlayerPrefs.HasKey("_firerate" + suffix)) weapon.fireRate = PlayerPrefs.GetFloat("_firerate" + suffix);
+		if (PlayerPrefs.HasKey("_ammoSlot" + suffix)) weapon.bulletsPerClip = PlayerPrefs.GetInt("_ammoSlot" + suffix);
 	}
 
 	// Throws the grenade prefab forward from the view at 10 units a second.

@@ -12,6 +12,8 @@ namespace UnityEngine
 		public static List<string> Log = new List<string>();
 		public static bool EchoLog;
 		public static bool QuitRequested;
+		// The GUILayout labels of the last frame's OnGUI calls.
+		public static List<string> GuiLabels = new List<string>();
 
 		public static void RegisterScene(string name, Action build) { Engine.scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 		public static void Frame(float dt = 1f / 30f) { Engine.Frame(dt); }
@@ -29,6 +31,7 @@ namespace UnityEngine
 			Time.ResetClock();
 			Input.ResetInput();
 			Log.Clear();
+			GuiLabels.Clear();
 			QuitRequested = false;
 			PlayerPrefs.Load();
 		}
@@ -269,6 +272,8 @@ namespace UnityEngine
 				else Call(inv.owner, m, null);
 			}
 			EachLive(c => Message(c, "LateUpdate"), true);
+			EngineHost.GuiLabels.Clear();
+			EachLive(c => Message(c, "OnGUI"), true);
 			RunRoutines(Phase.End);
 			var due = destroyQueue.FindAll(d => d.Value <= Time.time);
 			destroyQueue.RemoveAll(d => d.Value <= Time.time);

@@ -70,7 +70,7 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		// Immediate-mode drawing only: nothing is drawn here.
-		public static void Label(string text) { }
+		// Nothing is drawn: the label's text is kept for the frame (EngineHost.GuiLabels).
+		public static void Label(string text) { EngineHost.GuiLabels.Add(text); }
 	}
 }
