@@ -20,9 +20,6 @@ namespace UnityEngine
 		public static void RunFrames(int n, float dt = 1f / 30f) { for (int i = 0; i < n; i++) Engine.Frame(dt); }
 		public static void RunSeconds(float seconds, float dt = 1f / 30f) { RunFrames((int)Math.Ceiling(seconds / dt - 1e-4), dt); }
 		public static GameObject CreatePrefab(string name) { var go = new GameObject(name); go.prefab = true; return go; }
-		public static GameObject MakePrefab(GameObject go) { go.prefab = true; Engine.SyncTree(go); return go; }
-		// The application losing (true) or regaining (false) focus: OnApplicationPause to every live component.
-		public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 		public static void Reset()
 		{
 			foreach (GameObject go in Engine.objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
@@ -82,10 +79,6 @@ namespace UnityEngine
 			if (c is Transform) return;
 			MethodInfo m = FindMethod(c.GetType(), name, arg != null);
 			if (m != null) Call(c, m, arg);
-		}
-		internal static void Broadcast(string name, object arg)
-		{
-			foreach (Component c in comps.ToArray()) if (Live(c)) Message(c, name, arg);
 		}
 
 		// --- activation ---
@@ -311,7 +304,6 @@ namespace UnityEngine
 		public static float time { get { return inFixed ? fixedTime : scaled; } }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : delta; } }
 		public static float unscaledTime { get { return unscaled; } }
-		public static float unscaledDeltaTime { get { return unscaledDelta; } }
 		public static float realtimeSinceStartup { get { return unscaled; } }
 		public static float timeSinceLevelLoad { get { return scaled - levelLoadTime; } }
 		public static float timeScale = 1f;

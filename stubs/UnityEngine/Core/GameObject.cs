@@ -12,7 +12,6 @@ namespace UnityEngine
 		string goName;
 		Transform tr;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			goName = name;
@@ -29,7 +28,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return activeField; } }
 		public bool activeInHierarchy { get { return activeField && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
 		internal bool IsPrefab { get { return tr.root.gameObject.prefab; } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -71,7 +69,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
 		public Component GetComponent(string type) { foreach (Component c in components) if (c.GetType().Name == type || c.GetType().FullName == type) return c; return null; }
 		public T[] GetComponents<T>() { var r = new List<T>(); foreach (Component c in components) if (c is T) r.Add((T)(object)c); return r.ToArray(); }
-		public Component[] GetComponents(Type type) { return components.FindAll(c => type.IsInstanceOfType(c)).ToArray(); }
 
 		internal void Collect<T>(List<T> into, Type type, bool includeInactive, bool firstOnly)
 		{
@@ -86,17 +83,11 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(l, typeof(T), includeInactive, true); return l.Count > 0 ? l[0] : default(T); }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-		public Component GetComponentInChildren(Type type, bool includeInactive) { var l = new List<Component>(); Collect(l, type, includeInactive, true); return l.Count > 0 ? l[0] : null; }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(l, typeof(T), includeInactive, false); return l.ToArray(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { var l = new List<Component>(); Collect(l, type, includeInactive, false); return l.ToArray(); }
-		public T GetComponentInParent<T>() { for (Transform t = tr; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null && t.gameObject.activeInHierarchy) return c; } return default(T); }
-		public Component GetComponentInParent(Type type) { for (Transform t = tr; t != null; t = t.parent) { Component c = t.gameObject.GetComponent(type); if (c != null && t.gameObject.activeInHierarchy) return c; } return null; }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver)
@@ -130,8 +121,7 @@ namespace UnityEngine
 			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.objects.FindAll(g => !g.destroyed && !g.IsPrefab && g.activeInHierarchy && g.tag == tag).ToArray(); }
-		public static GameObject FindWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { RequireReceiver }
 }

@@ -12,24 +12,14 @@ namespace UnityEngine
 		static void Add(string line) { EngineHost.Log.Add(line); if (EngineHost.EchoLog) Console.WriteLine(line); }
 		static string S(object m) { return m == null ? "Null" : m.ToString(); }
 		public static void Log(object message) { Add(S(message)); }
-		public static void Log(object message, Object context) { Add(S(message)); }
-		public static void LogFormat(string format, params object[] args) { Add(string.Format(format, args)); }
 		public static void LogWarning(object message) { Add("Warning: " + S(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Add("Error: " + S(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { Add("Exception: " + e); }
-		public static void LogException(Exception e, Object context) { LogException(e); }
 		// Pauses the editor; there is no editor here.
 		public static void Break() { }
-		// Scene-view drawing only.
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
+	public enum KeyCode { Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
 
 	public static class Input
 	{
@@ -41,7 +31,6 @@ namespace UnityEngine
 		public static int touchCount { get; set; }
 
 		public static void SetKey(KeyCode k, bool down) { if (down ? keys.Add(k) : keys.Remove(k)) (down ? downAt : upAt)[k] = Time.frameCount + 1; }
-		public static void SetButton(string name, bool down) { if (down ? buttons.Add(name) : buttons.Remove(name)) (down ? downAt : upAt)[name] = Time.frameCount + 1; }
 		public static void SetAxis(string name, float v) { axes[name] = v; }
 		internal static void ResetInput() { keys.Clear(); buttons.Clear(); downAt.Clear(); upAt.Clear(); axes.Clear(); mousePosition = Vector3.zero; touchCount = 0; }
 		static bool At(Dictionary<object, int> d, object k) { int f; return d.TryGetValue(k, out f) && f == Time.frameCount; }
@@ -49,24 +38,8 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return At(downAt, k); }
 		public static bool GetKeyUp(KeyCode k) { return At(upAt, k); }
-		public static bool GetKey(string name) { return GetKey(Key(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(Key(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(Key(name)); }
-		static KeyCode Key(string name)
-		{
-			string n = name.Replace(" ", "");
-			KeyCode k;
-			if (Enum.TryParse(n, true, out k) || Enum.TryParse(n + "Arrow", true, out k)) return k;
-			throw new ArgumentException("Input Key named: " + name + " is unknown");
-		}
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { float v = GetAxis(name); return v > 0f ? 1f : v < 0f ? -1f : 0f; }
-		public static bool GetButton(string name) { return buttons.Contains(name); }
 		public static bool GetButtonDown(string name) { return At(downAt, name); }
-		public static bool GetButtonUp(string name) { return At(upAt, name); }
-		public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
-		public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
-		public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
 	}
 
 	public static class Screen
@@ -74,9 +47,7 @@ namespace UnityEngine
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
 		public static bool fullScreen { get; set; }
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	public static class PlayerPrefs
 	{
@@ -122,7 +93,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static void LoadLevel(int index) { Engine.RequestLoad(null, index, false); }
 		public static void LoadLevel(string name) { Engine.RequestLoad(name, -1, false); }
-		public static void LoadLevelAdditive(int index) { Engine.RequestLoad(null, index, true); }
 		public static void LoadLevelAdditive(string name) { Engine.RequestLoad(name, -1, true); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void Quit() { PlayerPrefs.Save(); EngineHost.QuitRequested = true; }
@@ -154,8 +124,6 @@ namespace UnityEngine
 	{
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 }
 
@@ -166,8 +134,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { Engine.RequestLoad(sceneName, -1, mode == LoadSceneMode.Additive); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { Engine.RequestLoad(null, sceneBuildIndex, mode == LoadSceneMode.Additive); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { return Engine.RequestLoad(sceneName, -1, mode == LoadSceneMode.Additive); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return Engine.RequestLoad(null, sceneBuildIndex, mode == LoadSceneMode.Additive); }
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 			return h;
 		}
 
-		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public void SetBool(int id, bool value) { bools[id] = value; }
 		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
 		public bool GetBool(int id) { bool v; return bools.TryGetValue(id, out v) && v; }

@@ -12,7 +12,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Logarithmic, Linear }
 
 	public class AudioSource : Behaviour
 	{
@@ -20,7 +20,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public float spatialBlend { get; set; }
 		public float dopplerLevel { get; set; } = 1f;
 		public float maxDistance { get; set; } = 500f;

@@ -51,13 +51,6 @@ namespace UnityEngine
 	{
 		static int level;
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-		public static int GetQualityLevel() { return level; }
-	}
-
-	public static class Handheld
-	{
-		// No device to shake here.
-		public static void Vibrate() { }
 	}
 
 	public static class Gizmos

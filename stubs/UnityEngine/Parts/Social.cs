@@ -8,8 +8,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
-		void Authenticate(Action<bool> callback);
 	}
 
 	public interface IAchievement

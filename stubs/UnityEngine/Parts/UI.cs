@@ -12,8 +12,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
 	}
 
@@ -22,8 +20,6 @@ namespace UnityEngine.Events
 	{
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-		public void RemoveAllListeners() { calls.Clear(); }
 		public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
 	}
 }
@@ -43,16 +39,11 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public virtual string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
-		Sprite m_Override;
-		float m_Fill = 1f;
 		public Sprite sprite { get; set; }
-		public Sprite overrideSprite { get { return m_Override != null ? m_Override : sprite; } set { m_Override = value; } }
-		public float fillAmount { get { return m_Fill; } set { m_Fill = Mathf.Clamp01(value); } }
 	}
 
 	public class RawImage : MaskableGraphic
@@ -62,12 +53,10 @@ namespace UnityEngine.UI
 
 	public class Canvas : Behaviour
 	{
-		public int sortingOrder { get; set; }
 	}
 
 	public class Shadow : UIBehaviour
 	{
-		public Color effectColor { get; set; } = new Color(0f, 0f, 0f, 0.5f);
 	}
 
 	public class Outline : Shadow { }
@@ -76,7 +65,6 @@ namespace UnityEngine.UI
 	{
 		public bool interactable { get; set; } = true;
 		public virtual bool IsInteractable() { return interactable; }
-		public virtual void Select() { EventSystem.current.SetSelectedGameObject(gameObject); }
 	}
 
 	public class Button : Selectable, IPointerClickHandler
