@@ -297,7 +297,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static float scaled, unscaled, unscaledDelta, delta;
+		static float scaled, unscaled, delta;
 		internal static bool inFixed;
 		internal static float levelLoadTime;
 		public static float fixedTime { get; internal set; }
@@ -309,7 +309,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; private set; }
-		internal static void Advance(float dt) { frameCount++; unscaledDelta = dt; unscaled += dt; delta = dt * timeScale; scaled += delta; }
-		internal static void ResetClock() { scaled = unscaled = unscaledDelta = delta = levelLoadTime = 0f; fixedTime = 0f; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; inFixed = false; }
+		internal static void Advance(float dt) { frameCount++; unscaled += dt; delta = dt * timeScale; scaled += delta; }
+		internal static void ResetClock() { scaled = unscaled = delta = levelLoadTime = 0f; fixedTime = 0f; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; inFixed = false; }
 	}
 }

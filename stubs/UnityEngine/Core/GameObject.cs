@@ -42,8 +42,7 @@ namespace UnityEngine
 		{
 			if (required)
 				foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-					foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-						if (t != null && GetComponent(t) == null) AddComponent(t);
+					if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			if (c is Transform && tr != null)

@@ -24,7 +24,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		static HashSet<string> buttons = new HashSet<string>();
 		static Dictionary<object, int> downAt = new Dictionary<object, int>(), upAt = new Dictionary<object, int>();
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition { get; set; }
@@ -32,7 +31,7 @@ namespace UnityEngine
 
 		public static void SetKey(KeyCode k, bool down) { if (down ? keys.Add(k) : keys.Remove(k)) (down ? downAt : upAt)[k] = Time.frameCount + 1; }
 		public static void SetAxis(string name, float v) { axes[name] = v; }
-		internal static void ResetInput() { keys.Clear(); buttons.Clear(); downAt.Clear(); upAt.Clear(); axes.Clear(); mousePosition = Vector3.zero; touchCount = 0; }
+		internal static void ResetInput() { keys.Clear(); downAt.Clear(); upAt.Clear(); axes.Clear(); mousePosition = Vector3.zero; touchCount = 0; }
 		static bool At(Dictionary<object, int> d, object k) { int f; return d.TryGetValue(k, out f) && f == Time.frameCount; }
 
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
@@ -122,7 +121,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 }

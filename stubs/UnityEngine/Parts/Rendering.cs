@@ -49,8 +49,8 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int level;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+		// No rendering: no quality to change.
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 
 	public static class Gizmos

@@ -6,10 +6,6 @@ using UnityEngine.SocialPlatforms.Impl;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface ILocalUser
-	{
-	}
-
 	public interface IAchievement
 	{
 		string id { get; }
@@ -28,7 +24,7 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine.SocialPlatforms.Impl
 {
-	public class LocalUser : ILocalUser
+	public class LocalUser
 	{
 		public bool authenticated { get; private set; }
 		public void Authenticate(Action<bool> callback) { authenticated = true; callback(true); }
