@@ -1,7 +1,7 @@
 // The start: does the engine's part. Registers the scenes, loads "_MasterLevel", runs frames, then
 // taps the buttons named on the command line in order, as a player would, with frames run between
-// taps ("wait:N" runs N more seconds, "hit:N" deals N damage to the player). The engine's log
-// is echoed as it goes.
+// taps ("wait:N" runs N more seconds, "hit:N" deals N damage to the player, "back" presses the
+// phone's back key). The engine's log is echoed as it goes.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -41,9 +41,21 @@ static class Program
 				EngineHost.RunSeconds(2f);
 				continue;
 			}
+			// "back": the phone's back key, pressed and released as the phone delivers it.
+			if (arg == "back")
+			{
+				Console.WriteLine("> back");
+				Input.SetKey(KeyCode.Escape, true);
+				EngineHost.Frame();
+				Input.SetKey(KeyCode.Escape, false);
+				EngineHost.RunSeconds(2f);
+				continue;
+			}
 			Console.WriteLine(GameScenes.Press(arg) ? "> pressed " + arg : "> no active, interactable button named " + arg + " (skipped)");
 			EngineHost.RunSeconds(2f);
 		}
+		// The run ending is the player closing the game: the engine writes PlayerPrefs out then.
+		if (!EngineHost.QuitRequested) PlayerPrefs.Save();
 		// What the screen holds at the end: the widgets a player could tap and the texts shown.
 		Console.WriteLine("> buttons: " + string.Join(", ", Object.FindObjectsOfType<Selectable>().Where(s => (s is Button || s is Toggle) && s.IsInteractable()).Select(s => s.name)));
 		Console.WriteLine("> texts: " + string.Join(" | ", Object.FindObjectsOfType<Text>().Where(t => t.text != "").Select(t => t.name + ": " + t.text)));

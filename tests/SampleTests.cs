@@ -85,6 +85,15 @@ public class SampleTests
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(-5f, runner.transform.position.x, 2);
 
+		// One Jump press, one jump: up from its ground and back to rest on it, held down or not.
+		Input.SetButton("Jump", true);
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(runner.transform.position.y > 3f);
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(0f, runner.transform.position.y);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(0f, runner.transform.position.y);
+
 		var killZone = new GameObject("KillZone").AddComponent<Restarter>();
 		var enemy = new GameObject("Enemy").AddComponent<Collider2D>();
 		var player = new GameObject("Player").AddComponent<Collider2D>();

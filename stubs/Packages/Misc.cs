@@ -27,10 +27,25 @@ namespace UnityStandardAssets.Cameras {
 }
 
 namespace UnityStandardAssets.Copy._2D {
+	// Runs sideways at 10 units a second. Its ground is the height it stands at when it first moves; a
+	// jump starts only from there, leaving at 10 units a second upward, and gravity (9.81) brings it
+	// back down to that ground, where it stops.
 	public class PlatformerCharacter2D : MonoBehaviour {
-		// Runs sideways at 10 units a second (no physics: there is no gravity to end a jump, so none starts).
+		float? ground;
+		float climb;
+		bool airborne;
+
 		public void Move (float move, bool jump) {
-			transform.position += new Vector3(move * 10f * Time.deltaTime, 0f, 0f);
+			Vector3 p = transform.position;
+			if (ground == null) ground = p.y;
+			if (jump && !airborne) { airborne = true; climb = 10f; }
+			if (airborne) {
+				climb -= 9.81f * Time.deltaTime;
+				p.y += climb * Time.deltaTime;
+				if (p.y <= ground.Value) { p.y = ground.Value; airborne = false; climb = 0f; }
+			}
+			p.x += move * 10f * Time.deltaTime;
+			transform.position = p;
 		}
 	}
 }

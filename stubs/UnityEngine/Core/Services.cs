@@ -23,18 +23,21 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static HashSet<object> held = new HashSet<object>();
 		static Dictionary<object, int> downAt = new Dictionary<object, int>(), upAt = new Dictionary<object, int>();
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition { get; set; }
 		public static int touchCount { get; set; }
 
-		public static void SetKey(KeyCode k, bool down) { if (down ? keys.Add(k) : keys.Remove(k)) (down ? downAt : upAt)[k] = Time.frameCount + 1; }
+		// Keys and named buttons the host presses (down) and releases; the change shows in the next frame.
+		public static void SetKey(KeyCode k, bool down) { Set(k, down); }
+		public static void SetButton(string name, bool down) { Set(name, down); }
+		static void Set(object k, bool down) { if (down ? held.Add(k) : held.Remove(k)) (down ? downAt : upAt)[k] = Time.frameCount + 1; }
 		public static void SetAxis(string name, float v) { axes[name] = v; }
-		internal static void ResetInput() { keys.Clear(); downAt.Clear(); upAt.Clear(); axes.Clear(); mousePosition = Vector3.zero; touchCount = 0; }
+		internal static void ResetInput() { held.Clear(); downAt.Clear(); upAt.Clear(); axes.Clear(); mousePosition = Vector3.zero; touchCount = 0; }
 		static bool At(Dictionary<object, int> d, object k) { int f; return d.TryGetValue(k, out f) && f == Time.frameCount; }
 
-		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
+		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return At(downAt, k); }
 		public static bool GetKeyUp(KeyCode k) { return At(upAt, k); }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
