@@ -45,9 +45,7 @@ static class Program
 			if (arg == "back")
 			{
 				Console.WriteLine("> back");
-				Input.SetKey(KeyCode.Escape, true);
-				EngineHost.Frame();
-				Input.SetKey(KeyCode.Escape, false);
+				EngineHost.PressKey(KeyCode.Escape);
 				EngineHost.RunSeconds(2f);
 				continue;
 			}

@@ -24,7 +24,7 @@ public class MenuTests
 		((IPointerClickHandler)widget.GetComponent<Selectable>()).OnPointerClick(new PointerEventData(EventSystem.current));
 		EngineHost.RunFrames(3);
 	}
-	static void Escape() { Input.SetKey(KeyCode.Escape, true); EngineHost.Frame(); Input.SetKey(KeyCode.Escape, false); EngineHost.Frame(); }
+	static void Escape() { EngineHost.PressKey(KeyCode.Escape); EngineHost.Frame(); }
 	// A fresh save that has been written once: the first launch's daily reward cards closed (cash 100, gold 1).
 	static void FreshSave()
 	{

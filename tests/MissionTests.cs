@@ -44,7 +44,7 @@ public class MissionTests
 	static bool BackInMenu() { return GameObject.Find("FPS Player") == null && GameObject.Find("ScreenPanels") != null; }
 	static void Escape()
 	{
-		Input.SetKey(KeyCode.Escape, true); EngineHost.Frame(); Input.SetKey(KeyCode.Escape, false);
+		EngineHost.PressKey(KeyCode.Escape);
 		Assert.True(RunUntil(BackInMenu, 5f));
 		EngineHost.RunSeconds(1f);  // the menu's own copy of _GamePrefs has gone
 	}

@@ -19,6 +19,8 @@ namespace UnityEngine
 		public static void Frame(float dt = 1f / 30f) { Engine.Frame(dt); }
 		public static void RunFrames(int n, float dt = 1f / 30f) { for (int i = 0; i < n; i++) Engine.Frame(dt); }
 		public static void RunSeconds(float seconds, float dt = 1f / 30f) { RunFrames((int)Math.Ceiling(seconds / dt - 1e-4), dt); }
+		// A key pressed for one frame and released, as the phone delivers its back key.
+		public static void PressKey(KeyCode k) { Input.SetKey(k, true); Frame(); Input.SetKey(k, false); }
 		public static GameObject CreatePrefab(string name) { var go = new GameObject(name); go.prefab = true; return go; }
 		public static void Reset()
 		{
