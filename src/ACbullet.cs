@@ -4,17 +4,19 @@ public class ACbullet : MonoBehaviour {
 
     public Transform targetLocked;
     public float MuzzleVelocity = 100;
+    static int active;
 
     void OnEnable()
     {
-        // While this projectile is active, the whole game runs at one hundredth speed. Disabling
-        // it puts time back to normal.
+        // While any of these projectiles is active, the whole game runs at one hundredth speed.
+        // Disabling the last one puts time back to normal.
+        active++;
         Time.timeScale = 0.01f;
     }
  
     void OnDisable()
     {
-        Time.timeScale = 1.0f;
+        if (--active == 0) Time.timeScale = 1.0f;
     }
 
     void FixedUpdate()

@@ -124,8 +124,8 @@ private float throwforce = 1.0f;
      GetComponent<Rigidbody> ().useGravity = true;
      transform.parent = null;
      player = (GameObject.Find ("FPS Camera")).GetComponent<Transform> ();
-     // The force uses the camera's x and negated y. The z component is zero.
-     throwvector = new Vector3 (player.position.x * throwforce, -player.position.y * throwforce);
+     // The force points from the prop to the camera and grows with the distance.
+     throwvector = (player.position - transform.position) * throwforce;
      GetComponent<Rigidbody> ().AddForce (throwvector);
      if(transform.root.GetComponent<IKcontrol> ()){
    }}
@@ -158,10 +158,10 @@ public class hudpanel : MonoBehaviour {
            
   myRectTransform = this.GetComponent<RectTransform>();
  mainCamera = Camera.main;
- currentTarget =GameObject.Find("mec_Mortimer(Clone)").GetComponent<Transform>();
+ currentTarget =GameObject.Find("mec_Mortimer(Clone)")?.GetComponent<Transform>();
   while(true){
   
-  currentTarget =GameObject.Find("mec_Mortimer(Clone)").GetComponent<Transform>();
+  currentTarget =GameObject.Find("mec_Mortimer(Clone)")?.GetComponent<Transform>();
   Debug.Log("------------");
    yield return new WaitForSeconds(3);
  }}
@@ -253,6 +253,7 @@ void OnEnable(){
            NameSlot2.text=""+gamesettingscomponent.InventorySprites[GamePrefs.inventorySlot2].name;
            quantitySlot2.text=(""+GamePrefs.InventoryList[GamePrefs.inventorySlot2]);
            }else{
+           GamePrefs.inventorySlot2=0;
            Slot2Sprite.sprite=gamesettingscomponent.InventorySprites[0];
            NameSlot2.text=""+gamesettingscomponent.InventorySprites[0].name;
            quantitySlot2.text=" Empty ";
@@ -270,6 +271,7 @@ void OnEnable(){
            NameSlot3.text=""+gamesettingscomponent.InventorySprites[GamePrefs.inventorySlot3].name;
            quantitySlot3.text=(""+GamePrefs.InventoryList[GamePrefs.inventorySlot3]);
            }else{
+           GamePrefs.inventorySlot3=0;
            Slot3Sprite.sprite=gamesettingscomponent.InventorySprites[0];
            NameSlot3.text=""+gamesettingscomponent.InventorySprites[0].name;
            quantitySlot3.text=" Empty ";
@@ -461,12 +463,15 @@ if(GamePrefs.money>=_Money){
  public void SlotEquip( int snum){
   if(GamePrefs.inventorySlot1==ThisInventory){
     GamePrefs.inventorySlot1=0;
+    PlayerPrefs.SetInt("inventorySlot1", 0);
     }
   if(GamePrefs.inventorySlot2==ThisInventory){
     GamePrefs.inventorySlot2=0;
+    PlayerPrefs.SetInt("inventorySlot2", 0);
     }
   if(GamePrefs.inventorySlot3==ThisInventory){
     GamePrefs.inventorySlot3=0;
+    PlayerPrefs.SetInt("inventorySlot3", 0);
     }
     
   if(_slotNumber==1){
@@ -555,22 +560,23 @@ public class lookAtObject : MonoBehaviour {
 	StartCoroutine("targetselect");
   }}
   /// <summary>
-  /// Waits 0.25 s, then picks a random "Flesh" object. If this object has a skinned mesh, it
-  /// retries once per frame until the pick is visible.
+  /// Waits 0.25 s, then picks a random "Flesh" object, if there is one. If this object has a
+  /// skinned mesh, it retries once per frame until the pick is visible.
   /// </summary>
   IEnumerator targetselect() {
         yield return new WaitForSeconds(0.25f);
   
   arayObj = GameObject.FindGameObjectsWithTag("Flesh");
+  if(arayObj.Length == 0) yield break;
    int index = Random.Range(0, arayObj.Length);
   if(GetComponentInChildren<SkinnedMeshRenderer>()){
   while(!arayObj[index].GetComponentInChildren<SkinnedMeshRenderer>().isVisible){
    yield return new WaitForEndOfFrame();
    index = Random.Range(0, arayObj.Length);
 
-  }
+  }}
   target =arayObj[index].transform;
-}}
+}
 	void LateUpdate ()
 	{
 		if(target){
@@ -694,12 +700,13 @@ public void ChangeMusic(int type){
   }
   
 IEnumerator musicFade() {
-// With beatPlay, looping is turned off and the current clip is allowed to finish before switching.
+// With beatPlay, looping is turned off so the current clip can finish before switching, then back on.
 if(beatPlay){
 audioS.loop=false;
 while(audioS.isPlaying){
  yield return new WaitForEndOfFrame();
  }
+audioS.loop=true;
 }
 if(fader){
 audioS.loop=true;

@@ -276,7 +276,6 @@ public class GamePrefs : MonoBehaviour {
         }
         else
         {
-            OwnedWeapons[2] = true;
             autosaveName = PlayerPrefs.GetString("autosaveName");
             totalMissions = SviLeveli.Length-1;
             
@@ -287,9 +286,8 @@ public class GamePrefs : MonoBehaviour {
             didntloseAnyHealth = PlayerPrefs.GetInt("didntloseAnyHealth");
             MultiKills = PlayerPrefs.GetInt("MultiKills");
 
-            currentWeaponList = currentWeapon1;
-
             OwnedWeapons = PlayerPrefsX.GetBoolArray("OwnedWeapons");
+            OwnedWeapons[2] = true;
             gold = PlayerPrefs.GetInt("gold");
             money = PlayerPrefs.GetInt("money");
             experience = PlayerPrefs.GetInt("experience");
@@ -297,6 +295,7 @@ public class GamePrefs : MonoBehaviour {
             EnergyCount = PlayerPrefs.GetInt("EnergyCount");
             currentWeapon1 = PlayerPrefs.GetInt("currentWeapon1");
             currentWeapon2 = PlayerPrefs.GetInt("currentWeapon2");
+            currentWeaponList = currentWeapon1;
             inventorySlot1 = PlayerPrefs.GetInt("inventorySlot1");
             inventorySlot2 = PlayerPrefs.GetInt("inventorySlot2");
             inventorySlot3 = PlayerPrefs.GetInt("inventorySlot3");
@@ -678,8 +677,8 @@ public class GamePrefs : MonoBehaviour {
             enemyCounter--;
             if (star1[enemyCounter]) count++;
         }
-        currentMission = missionProgress;
-        _selectedMission = missionProgress;
+        currentMission = count;
+        _selectedMission = count;
         return count;
     }
 

@@ -252,13 +252,13 @@ public class HUDControl : MonoBehaviour
         HUDOBJ.SetActive(false);
 
         // Missions beyond the first set of levels, up to twice that number, and every mission
-        // above 40 spawn the water prefab. The two ranges can overlap and spawn it twice.
+        // above 40 spawn the water prefab, once where the two ranges overlap.
         if (GamePrefs.currentMission > MissionsNum && GamePrefs.currentMission < MissionsNum * 2)
         {
             CallWatter();
         }
 
-        if (GamePrefs.currentMission > 40)
+        else if (GamePrefs.currentMission > 40)
         {
             CallWatter();
         }
@@ -586,7 +586,7 @@ public class HUDControl : MonoBehaviour
         // HUD is set up.
         grace = true;
         HUDOBJ.SetActive(true);
-        StartCoroutine(CountTo((int)FPSPlayerComponnent.hitPoints, playerEnergy));
+        countTo = StartCoroutine(CountTo((int)FPSPlayerComponnent.hitPoints, playerEnergy));
 
         if (GamePrefs._gameState == GamePrefs.GameState.StandardMission && GamePrefs.currentMission < 1 & GamePrefs.missionProgress < 1)
         {
@@ -927,8 +927,8 @@ public class HUDControl : MonoBehaviour
             {
                 // Stops the running tween so two tweens do not write the health text at once. The
                 // new tween starts from the last displayed score.
-                StopCoroutine("CountTo");
-                StartCoroutine(CountTo((int)FPSPlayerComponnent.hitPoints, playerEnergy));
+                if (countTo != null) StopCoroutine(countTo);
+                countTo = StartCoroutine(CountTo((int)FPSPlayerComponnent.hitPoints, playerEnergy));
 
                 // The blood overlay only appears when health dropped, not when it rose.
                 if (hitpointsHud > FPSPlayerComponnent.hitPoints)
@@ -992,6 +992,7 @@ public class HUDControl : MonoBehaviour
 
     private int score;
     private float duration = 0.5f;
+    private Coroutine countTo;
 
 
 
@@ -1127,13 +1128,13 @@ public class HUDControl : MonoBehaviour
     public void _SpecAmmoBB(bool yes)
     {
         // The button toggles the mode and ignores its argument. It is started and stopped by name
-        // so that StopCoroutine can find it.
+        // so that StopCoroutine can find it; turning it off runs it once more for its end check.
         GamePrefs._UseSpecialAmmo = !GamePrefs._UseSpecialAmmo;
         if (GamePrefs._UseSpecialAmmo)
         {
             StartCoroutine("_specAmmo");
         }
-        else StopCoroutine("_specAmmo");
+        else { StopCoroutine("_specAmmo"); StartCoroutine("_specAmmo"); }
     }
 
 

@@ -20,7 +20,7 @@ public class Indicator : MonoBehaviour {
 	private Vector3 screenCenter = new Vector3(Screen.width, Screen.height, 0) * .5f;
 	private Vector3 offScreen = new Vector3(-100,-100,0);
 
-	void Start () {
+	void OnEnable () {
 		canvas = GameObject.Find("HUD Control").GetComponent<Canvas>();
 		targetSprite = (Instantiate(TargetSprite, offScreen, Quaternion.Euler(new Vector3(0f ,0f, 0f))) as Image);
 		offSprite = (Instantiate(OffScreenSprite, offScreen, Quaternion.Euler(new Vector3(0f ,0f, 0f))) as Image);
@@ -61,15 +61,15 @@ public class Indicator : MonoBehaviour {
 	}
 
 	void PlaceOffscreen (Vector3 screenpos) {
-		float x = screenpos.x;
-		float y = screenpos.y /2;
-		float border = 20;
-		float angle = 0;
 		// Behind the camera the projection is mirrored, so it is flipped to point the arrow toward
 		// the right side.
 		if(screenpos.z < 0) {
 			screenpos = -screenpos;
 		}
+		float x = screenpos.x;
+		float y = screenpos.y;
+		float border = 20;
+		float angle = 0;
 		if(screenpos.x > Screen.width)
 		{
 			angle = 0;
@@ -96,10 +96,10 @@ public class Indicator : MonoBehaviour {
 
 	/// <summary>
 	/// Both sprites are parented to the shared canvas, so they must be destroyed here or they would
-	/// remain on the HUD.
+	/// remain on the HUD (unless the HUD went first); OnEnable makes new ones.
 	/// </summary>
 	void OnDisable () {
-		DestroyImmediate(targetSprite);
-		DestroyImmediate(offSprite);
+		if (targetSprite) DestroyImmediate(targetSprite.gameObject);
+		if (offSprite) DestroyImmediate(offSprite.gameObject);
 	}
 }

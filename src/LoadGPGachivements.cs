@@ -115,6 +115,7 @@ public class LoadGPGachivements : MonoBehaviour {
 		if (achievementDescriptions == null) {
 		
 			AchivemntPanelTittle.text = "Loading achievement...";
+			oneTime ();
 			StartCoroutine ("seeFinishAchivements");
 			Debug.LogWarning ("This should be seen only once");
 		} else {
@@ -128,6 +129,9 @@ public class LoadGPGachivements : MonoBehaviour {
 			int acheve = 0;
 			nti = 0;
 			yield return new WaitForSeconds(0.025f);
+			while (achievementDescriptions == null) {
+				yield return new WaitForSeconds(0.1f);
+			}
 			foreach (IAchievement achievement in achievementDescriptions){
 				// Counts every description, completed or not, so achNum is the 1-based position in
 				// the description list.
@@ -151,10 +155,10 @@ public class LoadGPGachivements : MonoBehaviour {
 				if(desck.id == achId ){
 
 
-				// Polls every 0.1s until the image arrives; the calling loop waits on this, so one
-				// image that never loads stops the rest of the list.
+				// Polls every 0.1s until the image arrives, for at most 5 seconds, since the calling
+				// loop waits on this; a row whose image never loads is shown without it.
 				yield return desck.image;
-					while (desck.image == null) {
+					for (int tries = 0; desck.image == null && tries < 50; tries++) {
 						yield return new WaitForSeconds(0.1f);
 					}
 

@@ -153,12 +153,12 @@ public class MenuControl : MonoBehaviour {
 
         // Later checks override earlier ones, so the last active panel in this order wins. With
         // none active, menuInt keeps its previous value.
-        if (exitDialog.activeSelf) { menuInt = 0; }
         if (LoyaltyReward.activeSelf) { menuInt = 1; }
         if (mapSelect.activeSelf) { menuInt = 2; }
         if (mainMenu.activeSelf) { menuInt = 3; }
         if (missionselect.activeSelf) { menuInt = 4; }
         if (armory.activeSelf) { menuInt = 5; }
+        if (exitDialog.activeSelf) { menuInt = 0; }
         GameObject[] NPC = GameObject.FindGameObjectsWithTag("NPC");
         foreach (GameObject NPCs in NPC)
         {
@@ -192,9 +192,11 @@ public class MenuControl : MonoBehaviour {
                     missionselect.SetActive(true);
                     break;
                 }
-            // Back while the exit dialog is open returns to map select with the HUD hidden.
+            // Back while the exit dialog is open closes it and returns to map select with the HUD
+            // hidden.
             case 0:
                 {
+                    exitDialog.SetActive(false);
                     HUD.SetActive(false);
                     mapSelect.SetActive(true);
                     mainMenu.SetActive(false);

@@ -13,8 +13,8 @@ public class PointWalker : MonoBehaviour
     public float rotationDamping = 6.0f;
     public float speed = 10.0f;
     /// <summary>
-    /// These statics persist across scene loads. Start resets waypointIndex but not finished or
-    /// startMoving.
+    /// These statics persist across scene loads. Start resets waypointIndex and startMoving but not
+    /// finished.
     /// </summary>
     public static int waySize;
 
@@ -69,6 +69,7 @@ public class PointWalker : MonoBehaviour
        
 
         _gvrHead.trackRotation = false;
+        startMoving = false;
         faderPanel._faderpanel.fadeIn();
         body = GetComponent<Rigidbody>();
         // The inspector constraints are kept so GetNextWayPoint can restore them after a leg,

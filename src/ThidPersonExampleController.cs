@@ -32,6 +32,7 @@ public class ThidPersonExampleController : MonoBehaviour
 
             // Turned only while there is input, so an idle character keeps its last facing.
             _transform.forward = movement;
+            movement *= MovementSpeed;
         }
 
         // I need something that makes object to stick to the ground

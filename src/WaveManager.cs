@@ -106,7 +106,6 @@ public class WaveManager : MonoBehaviour {
 		// This derives from the static waySize. For example, waySize 4 gives completeStep 10.
 		completeStep = (waySize*3)-2;
 		goback = false;
-		GoBackLoop = 0;
 		StartCoroutine(StartWave());
 	}
 

@@ -25,6 +25,13 @@ public class levelButton : MonoBehaviour {
 
 	
 	private int tempmission;
+	private Color counterColor;
+
+	void Awake()
+	{
+		// Locked buttons grey the number; unlocked ones put this colour back.
+		counterColor = levelcounter.color;
+	}
 
 	/// <summary>
 	/// Runs each time the button is shown, so stars, sprite and lock state follow the latest
@@ -64,12 +71,14 @@ public class levelButton : MonoBehaviour {
             star3.GetComponent<Image>().enabled = true;
             star2.GetComponent<Image>().enabled = true;
 			levelcounter.text = FakeMissionInt + "";
+			levelcounter.color = counterColor;
 
 		} 
 		else if (FakeMissionInt < unl)
 		{
 			buttonImage.sprite = transform.root.GetComponent<levelHolder>().buttonSprite[ 0	];
 			levelcounter.text = "" + FakeMissionInt + "";
+			levelcounter.color = counterColor;
 			GetComponent<Button>().interactable = true;
 			star1.GetComponent<Image>().enabled = true;
 			star3.GetComponent<Image>().enabled = true;
@@ -119,17 +128,16 @@ public class levelButton : MonoBehaviour {
 				else
 					this.star3.GetComponent<Image>().color = Color.gray;
 			}
-			// Spacer rotation adds to the current angle, so every extra OnEnable on a finished
-			// mission turns it a further 55 or 120 degrees.
+			// The spacer of a finished mission is set to 55 or 120 degrees, however often it is shown.
 			Spacer.SetActive(true);
 			if(FakeMissionInt%2 == 0)
 			{
 
-				Spacer.GetComponent<RectTransform>().Rotate(new Vector3(0f,0f,55f));
+				Spacer.GetComponent<RectTransform>().localEulerAngles = new Vector3(0f,0f,55f);
 			}
 			else{
 
-				Spacer.GetComponent<RectTransform>().Rotate(new Vector3(0f,0f,120f));
+				Spacer.GetComponent<RectTransform>().localEulerAngles = new Vector3(0f,0f,120f);
 
 
 			}

@@ -193,7 +193,7 @@ public class weponlist : MonoBehaviour {
 	
 	void OnEnable() {
 		weaponCamObj.SetActive (true);
-		if(GamePrefs.currentWeapon1 != weaponNum)
+		if(GamePrefs.currentWeapon1 != weaponNum && GamePrefs.currentWeapon2 != weaponNum)
 		{
 			Equiped.SetActive(false);
 		}

@@ -320,6 +320,10 @@ public class ArmoryTests
 		Assert.Equal(new[] { 1, 4, 3 }, new[] { GamePrefs.inventorySlot1, GamePrefs.inventorySlot2, GamePrefs.inventorySlot3 });
 		Assert.Equal(0, GamePrefs.gold);
 		Assert.Equal("Turret", Text("Slot2Name"));
+		GamePrefs.InventoryList[4] = 0;  // the turret used up: reopened, its slot is empty
+		Tap("ArmoryClose", "EquipButton");
+		Assert.Equal(0, GamePrefs.inventorySlot2);
+		Assert.NotEqual("Turret", Text("Slot2Name"));
 		Game.NoExceptions();
 	}
 

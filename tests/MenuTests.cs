@@ -49,8 +49,12 @@ public class MenuTests
 		Assert.Equal(100, PlayerPrefsX.GetBoolArray("star1World4").Length);
 		Assert.True(GamePrefs.tutorialMode);
 		Tap("RewardClose");
+		// A save whose owned list lacks the default weapon, with weapon 5 as the first weapon.
+		PlayerPrefsX.SetBoolArray("OwnedWeapons", new bool[30]); PlayerPrefs.SetInt("currentWeapon1", 5); PlayerPrefs.Save();
 
 		Game.Launch();
+		Assert.True(GamePrefs.OwnedWeapons[2]);
+		Assert.Equal(5, GamePrefs.currentWeaponList);
 		Assert.Contains("Player prefs loaded! Second start", EngineHost.Log);
 		Assert.DoesNotContain("Warning: <b> This is first start </b>", EngineHost.Log);
 		Assert.Equal(name, GamePrefs.autosaveName);
@@ -141,6 +145,14 @@ public class MenuTests
 		music = Get<AudioSource>("musicManager");
 		Assert.Equal("Menu", music.clip.name);
 		Assert.True(music.isPlaying);
+		musicManager manager = Get<musicManager>("musicManager");
+		manager.beatPlay = true;  // the menu track plays to its end (1 s), then the next one loops
+		manager.ChangeMusic(2);
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal("Reward", music.clip.name);
+		EngineHost.RunSeconds(2f);
+		Assert.True(music.isPlaying);
+		manager.beatPlay = false;
 		_audioMenu.myAudiomenu.SelectPlay();
 		_audioMenu.myAudiomenu.inventoryPlay();
 		Assert.True(Get<AudioSource>("AudioMenu/Select").isPlaying);
@@ -371,8 +383,11 @@ public class MenuTests
 		Escape();
 		Assert.True(m.exitDialog.activeSelf);
 		m.RateUs.SetActive(true);
-		Escape();   // the exit dialog comes first: back, which keeps it over the map
-		Assert.True(m.RateUs.activeSelf && m.exitDialog.activeSelf);
+		Escape();   // the exit dialog comes first: back closes it over the map
+		Assert.True(m.RateUs.activeSelf && !m.exitDialog.activeSelf && m.mapSelect.activeSelf);
+		Escape(); Escape();
+		Assert.True(m.exitDialog.activeSelf);
+		m.RateUs.SetActive(true);
 
 		Tap("ExitYes");
 		Assert.True(MenuControl.pause);
@@ -392,7 +407,7 @@ public class MenuTests
 	[InlineData("MapSelect MainMenu", "MapSelect", "MainMenu MenuHUD")]
 	[InlineData("MapSelect MissionSelect", "MenuHUD MainMenu", "")]
 	[InlineData("MissionSelect Armory", "MissionSelect", "")]
-	[InlineData("ExitDialog", "MapSelect", "MainMenu MenuHUD")]
+	[InlineData("MapSelect", "MapSelect", "ExitDialog MainMenu MenuHUD")]  // the exit dialog over the map closes
 	public void BackButton_GoesBackFromTheLastOpenPanelInItsOrder(string open, string shown, string hidden)
 	{
 		FreshSave();

@@ -261,10 +261,12 @@ public class MissionTests
 	}
 
 	// ---- job 18: the waves ----
-	[Fact]
-	public void Waves_NextWaveStartsWhenAllAreKilled_RouteEndCompletesTheMission()
+	[Theory]
+	[InlineData(2, new[] { 1, 2, 3, 4 })]
+	[InlineData(4, new[] { 1, 2, 3, 4, 3 })]  // mission row 4 has GoBackLoop 1: it walks back one point before it ends
+	public void Waves_NextWaveStartsWhenAllAreKilled_RouteEndCompletesTheMission(int mission, int[] order)
 	{
-		Mission(State.StandardMission, 2, 2);
+		Mission(State.StandardMission, mission, mission);
 		WaveManager waves = Object.FindObjectOfType<WaveManager>();
 		Assert.Equal(1, waves.waveNumber);
 		EngineHost.RunSeconds(10f);
@@ -277,10 +279,10 @@ public class MissionTests
 			EngineHost.RunSeconds(1f);
 			if (waves && waves.waveNumber != seen.Last()) seen.Add(waves.waveNumber);
 		}
-		Assert.Equal(new[] { 1, 2, 3, 4 }, seen);
+		Assert.Equal(order, seen);
 		Assert.True(BackInMenu());
 		Assert.Equal(kills, GamePrefs.enemieskilled); Assert.Equal(kills, GamePrefs.EnemiesKilledLastMission);
-		Assert.True(GamePrefs.star1[2]); Assert.Equal(3, GamePrefs.missionProgress);
+		Assert.True(GamePrefs.star1[mission]); Assert.Equal(mission + 1, GamePrefs.missionProgress);
 		Game.NoExceptions();
 	}
 
@@ -444,7 +446,8 @@ public class MissionTests
 		Transform held = other.transform.Find("Prop");
 		held.gameObject.SendMessage("thorwIt");
 		Assert.Null(held.parent); Assert.False(other.GetComponent<IKcontrol>().ikActive);
-		Assert.NotEqual(Vector3.zero, held.GetComponent<Rigidbody>().velocity);
+		Vector3 toCamera = (GameObject.Find("FPS Camera").transform.position - held.position).normalized;
+		Assert.True(Vector3.Dot(held.GetComponent<Rigidbody>().velocity.normalized, toCamera) > 0.99f, "thrown at the player");
 		EngineHost.RunSeconds(2.1f);
 		Assert.True(held == null); Assert.True(helm != null);
 		EngineHost.RunSeconds(2f);
@@ -521,7 +524,11 @@ public class MissionTests
 		EngineHost.RunSeconds(4f);
 		Assert.Equal(100f, shot.GetComponent<Rigidbody>().velocity.x, 3);
 		Assert.Equal(1f, shot.transform.forward.x, 3);
+		GameObject second = Object.Instantiate(shot);
+		second.SetActive(true);
 		shot.SetActive(false);
+		Assert.Equal(0.01f, Time.timeScale);  // slow while any homing bullet flies
+		second.SetActive(false);
 		Assert.Equal(1f, Time.timeScale);
 		Game.NoExceptions();
 	}
@@ -567,6 +574,9 @@ public class MissionTests
 		Assert.True(Vector3.Dot(looker.transform.forward, new Vector3(10f, 0f, 22f).normalized) > 0.99f);
 		look.inverted = true; EngineHost.Frame();
 		Assert.True(Vector3.Dot(looker.transform.forward, new Vector3(-10f, 0f, -22f).normalized) > 0.99f);
+		lookAtObject plain = new GameObject("PlainLooker").AddComponent<lookAtObject>();  // no mesh: any target, seen or not
+		EngineHost.RunSeconds(0.3f);
+		Assert.True(enemy.transform == plain.target);
 		Game.NoExceptions();
 	}
 
@@ -577,12 +587,13 @@ public class MissionTests
 		// hudpanel: shows while the boss is out of view, held inside the screen.
 		GameObject boss = EngineHost.CreatePrefab("mec_Mortimer");
 		new GameObject("Mesh").AddComponent<SkinnedMeshRenderer>().transform.SetParent(boss.transform, false);
-		Transform bossNow = Object.Instantiate(boss, new Vector3(0f, 1.6f, -20f), Quaternion.identity).transform;
 		GameObject marker = new GameObject("BossMarker");
 		marker.AddComponent<RectTransform>(); Image markImg = marker.AddComponent<Image>();
 		marker.transform.SetParent(hud.transform, false);
 		marker.AddComponent<hudpanel>();
-		EngineHost.RunSeconds(1.5f);
+		EngineHost.RunSeconds(1.5f);  // no boss yet: the marker keeps looking
+		Transform bossNow = Object.Instantiate(boss, new Vector3(0f, 1.6f, -20f), Quaternion.identity).transform;
+		EngineHost.RunSeconds(3f);
 		Assert.True(markImg.enabled);
 		Vector3 p = marker.transform.position;
 		Assert.InRange(p.x, 0f, Screen.width); Assert.InRange(p.y, 0f, Screen.height);
@@ -594,17 +605,29 @@ public class MissionTests
 		GameObject sprite = EngineHost.CreatePrefab("TargetSprite"); sprite.AddComponent<RectTransform>();
 		GameObject arrow = EngineHost.CreatePrefab("ArrowSprite"); arrow.AddComponent<RectTransform>();
 		GameObject enemy = Enemy(Camera.main.transform.position + Camera.main.transform.forward * 12f);
+		enemy.SetActive(false);
 		Indicator ind = enemy.AddComponent<Indicator>();
 		ind.TargetSprite = sprite.AddComponent<Image>(); ind.OffScreenSprite = arrow.AddComponent<Image>(); ind.displayOffscreen = true;
+		enemy.SetActive(true);
 		EngineHost.RunSeconds(0.2f);
 		Transform shown = hud.transform.Find("TargetSprite(Clone)"), edge = hud.transform.Find("ArrowSprite(Clone)");
 		Assert.Equal(new Vector2(Screen.width / 2f, Screen.height / 2f), (Vector2)shown.position);
 		Assert.Equal(new Vector2(-100f, -100f), (Vector2)edge.position);
 		enemy.transform.position = Camera.main.transform.position + Camera.main.transform.right * 30f + Camera.main.transform.forward * 2f;
 		EngineHost.Frame();
-		Assert.Equal(Screen.width - 20f, edge.position.x); Assert.Equal(new Vector2(-100f, -100f), (Vector2)shown.position);
+		Assert.Equal(new Vector2(Screen.width - 20f, Screen.height / 2f), (Vector2)edge.position);  // level with the target
+		Assert.Equal(new Vector2(-100f, -100f), (Vector2)shown.position);
+		// Behind the camera and to its right: the flipped projection places the arrow.
+		enemy.transform.position = Camera.main.transform.position - Camera.main.transform.forward * 10f + Camera.main.transform.right * 20f;
+		EngineHost.Frame();
+		Vector3 behind = Camera.main.WorldToScreenPoint(enemy.transform.position);
+		Assert.InRange(-behind.x, 20f, Screen.width - 20f);
+		Assert.Equal(-behind.x, edge.position.x, 2);
 		enemy.SetActive(false);
-		Assert.Null(shown.GetComponent<Image>()); Assert.Null(edge.GetComponent<Image>());
+		Assert.True(shown == null && edge == null);  // taken off the HUD
+		enemy.SetActive(true);
+		EngineHost.Frame();
+		Assert.NotNull(hud.transform.Find("ArrowSprite(Clone)"));
 		Game.NoExceptions();
 	}
 

@@ -31,14 +31,14 @@ public class SampleTests
 	}
 
 	[Theory]
-	[InlineData(0f, 1f, 0f, 1f)]      // straight up the stick: forward, one unit a second despite the camera's pitch
-	[InlineData(1f, 1f, 0f, 1f)]      // a tie keeps the earlier entry: forward
-	[InlineData(-1f, 0.5f, -1f, 0f)]  // mostly left snaps to left
-	[InlineData(0.2f, -0.9f, 0f, -1f)]
-	public void FourWayController_SnapsTheStickToOneAxis(float h, float v, float x, float z)
+	[InlineData(0f, 1f, 1f, 0f, 90f)]      // straight up the stick: the camera's forward, turned right with it, one unit a second despite its pitch
+	[InlineData(1f, 1f, 0f, 1f, 0f)]       // a tie keeps the earlier entry: forward
+	[InlineData(-1f, 0.5f, -1f, 0f, 0f)]   // mostly left snaps to left
+	[InlineData(0.2f, -0.9f, 0f, -1f, 0f)]
+	public void FourWayController_SnapsTheStickToOneAxis(float h, float v, float x, float z, float yaw)
 	{
 		EngineHost.Reset();
-		MainCamera(new Vector3(45f, 0f, 0f));
+		MainCamera(new Vector3(45f, yaw, 0f));
 		var board = new GameObject("Target").AddComponent<FourWayController>();
 		Input.SetAxis("Horizontal", h);
 		Input.SetAxis("Vertical", v);
@@ -51,7 +51,7 @@ public class SampleTests
 	public void ThirdPersonAndTouchpadCamera_FollowTheStick()
 	{
 		EngineHost.Reset();
-		// Behind the character, looking down 30 degrees along +x: pushing up walks along +x.
+		// Behind the character, looking down 30 degrees along +x: pushing up walks along +x at MovementSpeed (10).
 		MainCamera(new Vector3(30f, 90f, 0f));
 		var hero = new GameObject("Hero").AddComponent<ThidPersonExampleController>();
 		var origin = new GameObject("Origin");
@@ -59,7 +59,7 @@ public class SampleTests
 
 		Input.SetAxis("Vertical", 1f);
 		EngineHost.RunSeconds(1f);
-		Near(new Vector3(1f, 0f, 0f), new Vector3(hero.transform.position.x, 0f, hero.transform.position.z));
+		Near(new Vector3(10f, 0f, 0f), new Vector3(hero.transform.position.x, 0f, hero.transform.position.z));
 		Assert.True(hero.transform.position.y < -9f, "gravity holds it down");
 		Near(Vector3.right, hero.transform.forward);
 		Assert.Equal(0f, origin.transform.eulerAngles.y, 3);
@@ -67,7 +67,7 @@ public class SampleTests
 		// Released: it keeps its facing and only falls; the touchpad turns the origin 15 degrees a second.
 		Input.SetAxis("Vertical", 0f);
 		EngineHost.RunSeconds(0.5f);
-		Assert.Equal(1f, hero.transform.position.x, 3);
+		Assert.Equal(10f, hero.transform.position.x, 3);
 		Near(Vector3.right, hero.transform.forward);
 		Input.SetAxis("Horizontal", 1f);
 		EngineHost.RunSeconds(2f);

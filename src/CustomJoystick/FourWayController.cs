@@ -41,7 +41,7 @@ namespace CustomJoystick
 			}
 
 			// figure out the direction relative to the camera transform
-			Vector3 finalDirection = _mainCameraTransform.InverseTransformDirection(closestDirection);
+			Vector3 finalDirection = _mainCameraTransform.TransformDirection(closestDirection);
 			// Dropping y removes camera pitch. After Normalize the speed is one unit per second,
 			// or zero if nothing is left.
 			finalDirection.y = 0f;

@@ -50,6 +50,7 @@ namespace UnityEngine
 			return Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopRoutines(this, c => c.method == methodName); }
+		public void StopCoroutine(Coroutine routine) { Engine.StopRoutines(this, c => c == routine); }
 		public void StopAllCoroutines() { Engine.StopRoutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
